@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Immediate-mode demo panel; it draws text and a link button each GUI pass and holds no state.
+/// </summary>
+public class SampleInfo : MonoBehaviour  
+{
+  void OnGUI() 
+  {
+    GUILayout.Label("iTween can spin, shake, punch, move, handle audio, fade color and transparency \nand much more with each task needing only one line of code.");
+    GUILayout.BeginHorizontal();
+    GUILayout.Label("iTween works with C#, JavaScript and Boo. For full documentation and examples visit:");
+    // Button returns true only on the click frame, so the browser opens once per click.
+    if(GUILayout.Button("http://itween.pixelplacement.com")) 
+    {
+      Application.OpenURL("http://itween.pixelplacement.com");
+    }
+    // Must pair with BeginHorizontal above, or the GUILayout group stack is left unbalanced.
+    GUILayout.EndHorizontal();
+  }
+}
