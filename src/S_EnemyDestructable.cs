@@ -37,7 +37,7 @@ public class S_EnemyDestructable : S_DestructableEntity {
 				this.currentEnemy.GetKnockBack();
 			}
 			
-			if(attacker.getAttackType() != e_attackTypes.NORMAL){
+			if(attacker.getAttackType() != e_attackTypes.NONE){
 				CheckAttackType(attacker.entityType);
 			}
 			

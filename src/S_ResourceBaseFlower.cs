@@ -35,7 +35,7 @@ public class S_ResourceBaseFlower : S_ResourceBase {
 			// s.
 			if(spawnCounter >= spawnTime && flowerState == 1){
 				flowerState = 2;
-				if(resource == e_resourceTypes.MANA){
+				if(resource == e_resourceTypes.RESOURCE_DEFENSE){
 					m_sprite.sprite = manaBig;
 				}else{
 					m_sprite.sprite = bloomBig;
@@ -46,7 +46,7 @@ public class S_ResourceBaseFlower : S_ResourceBase {
 			}
 			if(spawnCounter >= spawnTime/2 && flowerState == 0){
 				flowerState = 1;
-				if(resource == e_resourceTypes.MANA){
+				if(resource == e_resourceTypes.RESOURCE_DEFENSE){
 					m_sprite.sprite = manaSmall;
 				}else{
 					m_sprite.sprite = bloomSmall;

@@ -8,14 +8,27 @@ public enum e_attackTypes {
 public enum e_buildingType{
 	BUILD,
 	DESTRUCT,
-	FLIP
+	FLIP,
+	MAP
 };
 public enum e_damageEffectTypes{
 	NONE,
 	DAMAGE_DIRECT,
 	DAMAGE_KNOCKBACK,
 	DAMAGE_SLOW,
-	DAMAGE_EXPLOSIVE
+	DAMAGE_EXPLOSIVE,
+	DAMAGE_ALL
+};
+public enum e_cameraAnchorTypes{
+	UPPER_LEFT,
+	UPPER_CENTER,
+	UPPER_RIGHT,
+	MIDDLE_LEFT,
+	MIDDLE_CENTER,
+	MIDDLE_RIGHT,
+	LOWER_LEFT,
+	LOWER_CENTER,
+	LOWER_RIGHT
 };
 public enum e_dialogTypes{
 	Hero,

@@ -1,0 +1,75 @@
+// Replacement for the online leaderboard service that S_Leadboard calls (it can't be had here):
+// a small HTTP server on 127.0.0.1 that stores scores in memory.
+//   GET .../getBestScores?...            -> <scores><player username="N"><score score="S"/></player>...</scores>, highest first
+//   GET .../createScore?...&username=N&score=S -> stores it: <success/>, or <error/> when a field is missing
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Security;
+using System.Text;
+using System.Threading.Tasks;
+
+public class ScoreServer : IDisposable
+{
+    readonly HttpListener m_listener = new HttpListener();
+    readonly List<KeyValuePair<string, long>> m_scores = new List<KeyValuePair<string, long>>();
+
+    public string BaseAddress { get; private set; }
+
+    public ScoreServer(int port)
+    {
+        BaseAddress = "http://127.0.0.1:" + port + "/api/";
+        m_listener.Prefixes.Add(BaseAddress);
+        m_listener.Start();
+        Task.Run(Serve);
+    }
+
+    async Task Serve()
+    {
+        while (m_listener.IsListening)
+        {
+            HttpListenerContext context;
+            try { context = await m_listener.GetContextAsync(); }
+            catch (Exception) { return; }
+            byte[] body = Encoding.UTF8.GetBytes(Answer(context.Request.Url.AbsolutePath, context.Request.QueryString));
+            context.Response.ContentType = "text/xml";
+            context.Response.OutputStream.Write(body, 0, body.Length);
+            context.Response.Close();
+        }
+    }
+
+    string Answer(string path, System.Collections.Specialized.NameValueCollection query)
+    {
+        lock (m_scores)
+        {
+            if (path.EndsWith("/createScore"))
+            {
+                string name = query["username"];
+                long score;
+                if (string.IsNullOrEmpty(name) || !long.TryParse(query["score"], out score)) return "<error/>";
+                m_scores.Add(new KeyValuePair<string, long>(name, score));
+                return "<success/>";
+            }
+            if (path.EndsWith("/getBestScores"))
+            {
+                StringBuilder xml = new StringBuilder("<scores>");
+                foreach (KeyValuePair<string, long> s in m_scores.OrderByDescending(s => s.Value))
+                    xml.Append("<player username=\"" + SecurityElement.Escape(s.Key) + "\"><score score=\"" + s.Value + "\"/></player>");
+                return xml.Append("</scores>").ToString();
+            }
+            return "<error/>";
+        }
+    }
+
+    public void Dispose() { m_listener.Close(); }
+
+    static void Main(string[] args)
+    {
+        using (ScoreServer server = new ScoreServer(args.Length > 0 ? int.Parse(args[0]) : 8765))
+        {
+            Console.WriteLine("score server at " + server.BaseAddress);
+            Task.Delay(-1).Wait();
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Builds the placeholder objects a scene would hold, the way the editor would.
+static class Scene
+{
+    public static GameObject Obj(string name, Transform parent = null)
+    {
+        GameObject go = new GameObject();
+        go.name = name;
+        if (parent != null) go.transform.parent = parent;
+        return go;
+    }
+
+    public static T Add<T>(this GameObject go) where T : Component
+    {
+        return (T)go.AddComponent(typeof(T).Name);
+    }
+
+    // A menu root off screen with Button1..N, each holding a TextMesh.
+    public static GameObject Menu(string name, int buttons)
+    {
+        GameObject root = Obj(name);
+        root.transform.localPosition = new Vector3(500, 500, 500);
+        for (int i = 1; i <= buttons; i++)
+        {
+            GameObject b = Obj("Button" + i, root.transform);
+            b.Add<TextMesh>();
+            b.Add<MeshRenderer>();
+        }
+        return root;
+    }
+
+    public static Color Caption(GameObject menu, int button)
+    {
+        return menu.transform.Find("Button" + button).GetComponent<TextMesh>().renderer.material.color;
+    }
+}
