@@ -68,7 +68,7 @@ public class S_DataManager : MonoBehaviour {
 			Debug.Log("Exist");
 			foreach(XmlNode item in root.ChildNodes)
 	        {
-	            if (item.Name == "Health")
+	            if (item.Name == "Level")
 	            {
 	                item.InnerText = ""+dataLevel+"";
 	                Debug.Log(item.InnerText);
