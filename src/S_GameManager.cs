@@ -535,14 +535,14 @@ public class S_GameManager : MonoBehaviour
                
                 break;
             case 3:
-                S_HeroClu.S.currentPlayer = playerNum;
+                S_HeroSK.S.currentPlayer = playerNum;
                 player[playerNum - 1] = S_HeroSK.S;
                 if (playerNum == 1)
                 {
                     if (!splitCameraFunction)
                         m_camera.SetPoi(S_HeroSK.S.gameObject);
 
-                    S_HeroClu.S.ResumeMovement();
+                    S_HeroSK.S.ResumeMovement();
                 }
                 break;
             default:
@@ -809,10 +809,10 @@ public class S_GameManager : MonoBehaviour
                             }
                             else
                             {
-                                if ((S_HeroBart.S.facingRight && characterFace == -1) ||
-                                    (!S_HeroBart.S.facingRight && characterFace == 1))
+                                if ((S_HeroClu.S.facingRight && characterFace == -1) ||
+                                    (!S_HeroClu.S.facingRight && characterFace == 1))
                                 {
-                                    S_HeroBart.S.Flip();
+                                    S_HeroClu.S.Flip();
                                 }
                             }
 
