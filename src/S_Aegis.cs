@@ -157,7 +157,7 @@ public class S_Aegis : S_GameEntity {
 	public void HideEye(){
 		// Eyes are hidden by moving them to z -500, not by disabling them.
 		aegisRightEye.transform.position = new Vector3(aegisEye[0], aegisRightEye.transform.position.y, -500);
-		aegisLeftEye.transform.position = new Vector3(aegisEye[1], aegisRightEye.transform.position.y, -500);
+		aegisLeftEye.transform.position = new Vector3(aegisEye[1], aegisLeftEye.transform.position.y, -500);
 	}
 	
 	public void ShowGUI(){
