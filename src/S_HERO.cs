@@ -395,6 +395,8 @@ public class S_HERO : S_GameEntity
                 heroStatus = e_playerStatus.MOVING;
                 ClearItem();
             }
+            if (m_gameM.player[currentPlayer - 1] == this)
+                isHeroMovementStop = false;
         }
     }
 

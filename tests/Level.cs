@@ -147,7 +147,7 @@ static class Level
     }
 
     // A hero standing on the ground (top at y 0.5): body, feet checks and the one-way foot trigger.
-    static GameObject Hero(string name, float x)
+    public static GameObject Hero(string name, float x)
     {
         GameObject go = Obj(name);
         go.tag = "Player";

@@ -51,8 +51,9 @@ namespace UnityEngine
         {
             s_down.Clear();
             s_up.Clear();
-            foreach (string b in s_released) if (s_held.Remove(b)) s_up.Add(b);
-            s_released.Clear();
+            HashSet<string> later = new HashSet<string>();
+            foreach (string b in s_released) if (s_held.Remove(b)) s_up.Add(b); else if (s_queued.Contains(b)) later.Add(b);
+            s_released = later;
             foreach (string b in s_queued) if (s_held.Add(b)) s_down.Add(b);
             s_queued.Clear();
             s_keysDown = s_keysQueued;
