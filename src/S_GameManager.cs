@@ -291,9 +291,7 @@ public class S_GameManager : MonoBehaviour
             splitCameraFunction = true;
             for (int i = 0; i < 2; i++)
             {
-                // These names differ from the "SplitCamera" + i names used in SetSplitCamera. Any
-                // object not found stays null and is skipped by TurnonSplitCamera.
-                splitCameraObject[i] = GameObject.Find("SplitCamera1" + i);
+                splitCameraObject[i] = GameObject.Find("SplitCamera" + i);
             }
             TurnonSplitCamera();
         }
