@@ -55,8 +55,7 @@ public class S_EnemyLevelManager : MonoBehaviour {
 	}
 	
 	public void StopCountDown(){
-		// Calls StartCountDown on the enemy level.
-		m_enemyLevel.StartCountDown();
+		m_enemyLevel.StopCountDown();
 	}
 	
 	public void ShowPhaseHint(int phaseType){

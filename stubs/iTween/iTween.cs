@@ -46,7 +46,9 @@ public class iTween : MonoBehaviour
         if (method == null) return;
         foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
         {
-            System.Reflection.MethodInfo m = b.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            System.Reflection.MethodInfo m = null;
+            for (System.Type t = b.GetType(); t != null && m == null; t = t.BaseType)
+                m = t.GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
             if (m != null) m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
         }
     }
