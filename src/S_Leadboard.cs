@@ -15,6 +15,9 @@ public class S_Leadboard : MonoBehaviour {
 	// URL DEPENDING ON METHOD AND PASSED PARAMS
 	private string uri;
 
+	// BASE ADDRESS OF THE SCORE SERVICE
+	public string serviceAddress = "https://www.scoreoid.com/api/";
+
 	// COLLECTED DATA FROM SCOREBOARD AND leaderboard
 	public s_leaderboardData[] topPlayers = new s_leaderboardData[5];
 	private List<s_leaderboardData> leaderList = new List<s_leaderboardData>();
@@ -134,14 +137,14 @@ public class S_Leadboard : MonoBehaviour {
 		score *= -1;
 
 		// GET STUFF READY FOR WWW REQUEST BASED ON PASSED PARRAMS
-		uri = "https://www.scoreoid.com/api/createScore?api_key=YOUR_API_KEY&game_id=YOUR_GAME_ID&response=XML&username=" + WWW.EscapeURL(name ?? "") + "&score=" + score;
+		uri = serviceAddress + "createScore?api_key=YOUR_API_KEY&game_id=YOUR_GAME_ID&response=XML&username=" + WWW.EscapeURL(name ?? "") + "&score=" + score;
 
 		StartCoroutine("SendScore");
 	}
 	
 	public void GetBestScores(){
 		// GET STUFF READY FOR WWW REQUEST BASED FASTEST TIME
-		uri = "https://www.scoreoid.com/api/getBestScores?api_key=YOUR_API_KEY&game_id=YOUR_GAME_ID&response=XML";
+		uri = serviceAddress + "getBestScores?api_key=YOUR_API_KEY&game_id=YOUR_GAME_ID&response=XML";
 
 		StartCoroutine("GetBestScore");
 	}

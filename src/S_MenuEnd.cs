@@ -41,7 +41,7 @@ public class S_MenuEnd : S_Menu {
             // A score lower than the fifth entry on the leaderboard makes the list, since a lower
             // time is better, and only on difficulty above 0. Those players go to name entry
             // instead of the next level.
-            if (score < m_leadboard.topPlayers[4].score && m_gameM.gameDifficulty > 0)
+            if (m_gameM.GetEndNum() == 0 && score < m_leadboard.topPlayers[4].score && m_gameM.gameDifficulty > 0)
             {
                 m_gameM.StopTimeCounting();
                 m_gameM.MenuStateTransation(S_MenuName.S);

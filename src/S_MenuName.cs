@@ -46,9 +46,7 @@ public class S_MenuName : S_Menu {
 	protected override void CheckMenuConfirm(){
 		//modify option here
 		if(m_pauseChoose == 41){
-			// The time is negated so that a shorter run gives a higher score on the leaderboard.
 			int timeScore = m_gameM.GetTimeCounting();
-			timeScore *= -1;
 			m_leadboard.SendHighScore(playerNameString,timeScore);
 			//back start menu
 			m_gameM.GameStatusMove(e_gameStatus.MENU);
