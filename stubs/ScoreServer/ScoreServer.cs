@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Security;
 using System.Text;
 using System.Threading.Tasks;
@@ -16,6 +17,9 @@ public class ScoreServer : IDisposable
     readonly List<KeyValuePair<string, long>> m_scores = new List<KeyValuePair<string, long>>();
 
     public string BaseAddress { get; private set; }
+
+    // On a free port.
+    public ScoreServer() : this(FreePort()) { }
 
     public ScoreServer(int port)
     {
@@ -60,6 +64,15 @@ public class ScoreServer : IDisposable
             }
             return "<error/>";
         }
+    }
+
+    static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
     }
 
     public void Dispose() { m_listener.Close(); }
