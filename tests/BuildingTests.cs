@@ -4,8 +4,6 @@ using Xunit;
 
 public class BuildingTests
 {
-    static int Errors(int from) { return Debug.s_log.Skip(from).Count(l => l.Contains("Exception")); }
-
     static GameObject Prefab(string path)
     {
         GameObject go = Scene.Obj(path.Substring(path.IndexOf('/') + 1));
@@ -133,7 +131,7 @@ public class BuildingTests
         Assert.Equal(Color.white, counter.renderer.material.color);
         Assert.Single(World.s_objects, o => o.name == "Trap_Slow(Clone)");
         Assert.Equal(e_playerStatus.ITEM_MENU, Level.Clu.heroStatus);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 
     // J17: from the starting tables Bart's turrets are locked and not offered; X at a chest
@@ -171,7 +169,7 @@ public class BuildingTests
         Assert.Equal(mid, At("BartItem2"));
         Press("A_0");
         Assert.NotNull(GameObject.Find("AutoTurret_1(Clone)"));
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 
     // J18: a pickup touched by a "Player" adds one to its counter and goes; a flower grows to its
@@ -215,6 +213,6 @@ public class BuildingTests
         EngineHost.Run(2.1f);
         Assert.Same(f.manaBig, sprite.sprite);
         Assert.Equal("21", GameObject.Find("DefenseCount").GetComponent<TextMesh>().text);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 }

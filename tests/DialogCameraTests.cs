@@ -4,8 +4,6 @@ using Xunit;
 
 public class DialogCameraTests
 {
-    static int Errors(int from) { return Debug.s_log.Skip(from).Count(l => l.Contains("Exception")); }
-
     static void A() { EngineHost.Press("A_0"); EngineHost.Step(2); }
 
     static string Text(string box) { return GameObject.Find(box).GetComponent<TextMesh>().text; }
@@ -73,7 +71,7 @@ public class DialogCameraTests
         Assert.True(tutor == null);
         Assert.Equal("InstructImage", GameObject.Find("Instruct7").transform.parent.name);
         Assert.Equal(e_playerStatus.MOVING, Level.Bart.heroStatus);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 
     // J27: the camera eases after its target above its lower bound, shakes and settles, zooms to a
@@ -146,6 +144,6 @@ public class DialogCameraTests
         Assert.True(Level.Camera.camera.enabled);
         Assert.False(split[0].camera.enabled || split[1].camera.enabled);
         Assert.Same(cam, split[0].transform.parent);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 }

@@ -4,8 +4,6 @@ using Xunit;
 
 public class HealthTests
 {
-    static int Errors(int from) { return Debug.s_log.Skip(from).Count(l => l.Contains("Exception")); }
-
     // A level with Bart's hit box, the base, the end curtain and the end menu; managers started.
     static S_BaseDestructable Build()
     {
@@ -75,7 +73,7 @@ public class HealthTests
         Send(e_messageTypes.GAME_CLEAR);
         EngineHost.Step();
         Assert.Equal(2, Level.GM.GetEndNum());
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 
     // J20: a building hit until 0 HP falls and is destroyed; enemies at the base until its HP is
@@ -119,6 +117,6 @@ public class HealthTests
         Assert.Equal(0, Level.GM.GetEndNum());
         Assert.True(Curtain() > 0.4f);
         Assert.Null(Level.GM.audio.m_lastOneShot);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 }

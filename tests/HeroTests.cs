@@ -4,8 +4,6 @@ using Xunit;
 
 public class HeroTests
 {
-    static int Errors(int from) { return Debug.s_log.Skip(from).Count(l => l.Contains("Exception")); }
-
     // SK as a level holding him would place him, with his down-attack weapon as an inert prefab.
     static S_HeroSK SK(Vector3 position)
     {
@@ -50,7 +48,7 @@ public class HeroTests
         Assert.Equal("20", GameObject.Find("OffenseCount").GetComponent<TextMesh>().text);
         EngineHost.Run(2f);
         Assert.True(Level.Bart.grounded);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
 
         EngineHost.Reset();
         Level.Build(true);
@@ -70,7 +68,7 @@ public class HeroTests
         Assert.True(wave.startCount);
         EngineHost.Run(3f);
         Assert.Equal("00:26", GameObject.Find("TimeCount").GetComponent<TextMesh>().text);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 
     // J13: the stick sets Bart's velocity and facing; Clu, following him, walks after him and stops
@@ -105,7 +103,7 @@ public class HeroTests
         EngineHost.Press("A_0");
         EngineHost.Step(2);
         Assert.InRange(Level.Bart.rigidbody2D.velocity.y, 0f, 1f);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 
     // J14: RB gives player 1 the free Clu, with the camera and the stick. In a level with Clu alone
@@ -143,7 +141,7 @@ public class HeroTests
         Assert.Same(sk, Level.GM.player[0]);
         Assert.Equal(1, sk.currentPlayer);
         Assert.Same(sk.gameObject, Level.Camera.GetPoi());
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 
     // J15: Bart's X, then the Attack event, swings the hammer for 0.4 s; Clu's X aims, FinishAim
@@ -214,7 +212,7 @@ public class HeroTests
         EngineHost.Run(0.5f);
         Assert.Null(GameObject.Find("SKDownWeapon(Clone)"));
         Assert.Equal(false, skAnim.m_parameters["DownAttack"]);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 
     // J29: SwitchSkin gives Clu the second controller registered in Resources, then the first again.

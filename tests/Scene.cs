@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,12 @@ static class Scene
             b.Add<MeshRenderer>();
         }
         return root;
+    }
+
+    // Script exceptions the stand-in logged since the given log length.
+    public static int Errors(int from)
+    {
+        return Debug.s_log.Skip(from).Count(l => l.Contains("Exception"));
     }
 
     public static Color Caption(GameObject menu, int button)

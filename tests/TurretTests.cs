@@ -4,8 +4,6 @@ using Xunit;
 
 public class TurretTests
 {
-    static int Errors(int from) { return Debug.s_log.Skip(from).Count(l => l.Contains("Exception")); }
-
     static Vector2[] Shots(string name)
     {
         return World.s_objects.Where(o => o.name == name + "(Clone)").Select(o => o.rigidbody2D.velocity).ToArray();
@@ -100,7 +98,7 @@ public class TurretTests
         Assert.True(blast.enabled);
         EngineHost.Run(0.2f);
         Assert.True(trap == null);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
 
         EngineHost.Reset();
         Level.Build();
@@ -153,7 +151,7 @@ public class TurretTests
         EngineHost.Press("X_0");
         EngineHost.Step(3);
         Assert.Equal(e_playerStatus.MOVING, Level.Bart.heroStatus);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 
     // J25: the Aegis rises to a save point's stage and a step at a time (animator, camera, dust,
@@ -186,7 +184,7 @@ public class TurretTests
         Assert.Equal(20, dust.m_emitted);
         Level.Aegis.gameObject.SendMessage("AfterRise");
         Assert.Equal(new Vector3(98, 46.3f, 0), right.position);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
 
         EngineHost.Reset();
         Level.Build(true);
@@ -226,6 +224,6 @@ public class TurretTests
         farEnemy.transform.position = new Vector3(0, -50, 0);
         EngineHost.Step(2);
         Assert.Equal(new Vector3(0, 0, -10), rightSign.localPosition);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 }

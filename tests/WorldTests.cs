@@ -5,8 +5,6 @@ using Xunit;
 
 public class WorldTests
 {
-    static int Errors(int from) { return Debug.s_log.Skip(from).Count(l => l.Contains("Exception")); }
-
     static GameObject Zone(string name, float x, string script)
     {
         GameObject go = Scene.Obj(name);
@@ -88,7 +86,7 @@ public class WorldTests
         Assert.Equal(new Vector3(44, 0, 0), loop.transform.position);
         EngineHost.Run(1f);
         Assert.Equal(new Vector3(44, 0, 0), loop.transform.position);
-        Assert.Equal(0, Errors(log));
+        Assert.Equal(0, Scene.Errors(log));
     }
 
     // J26: S_MovingObject turns at each point and loops; S_PointTravel runs down, left and back
