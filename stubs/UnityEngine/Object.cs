@@ -166,11 +166,13 @@ namespace UnityEngine
         public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 
         // Calls the named method on every script of the object, as an animation event does.
-        public void SendMessage(string methodName)
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
+
+        public void SendMessage(string methodName, object value)
         {
             if (!activeInHierarchy) return;
             foreach (Component c in m_components.ToArray())
-                if (c is MonoBehaviour && !c.m_destroyed) World.Call((MonoBehaviour)c, methodName);
+                if (c is MonoBehaviour && !c.m_destroyed) World.Call((MonoBehaviour)c, methodName, value);
         }
 
         // Finds an active object by name, or by a path from a root ("A/B").

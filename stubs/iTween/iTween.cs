@@ -43,13 +43,6 @@ public class iTween : MonoBehaviour
     void Send(string key, object value)
     {
         string method = m_args[key] as string;
-        if (method == null) return;
-        foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
-        {
-            System.Reflection.MethodInfo m = null;
-            for (System.Type t = b.GetType(); t != null && m == null; t = t.BaseType)
-                m = t.GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-            if (m != null) m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
-        }
+        if (method != null) gameObject.SendMessage(method, value);
     }
 }
