@@ -37,11 +37,7 @@ public class BuildingTests
         EngineHost.RegisterResource("R_Traps/Trap_Slow", trap);
         Scene.Obj("DeleteBlock");
         Scene.Obj("FlipBlock");
-        GameObject trigger = Scene.Obj("HeroTrigger", Level.Bart.transform);
-        trigger.tag = "HeroTrigger";
-        trigger.transform.localPosition = Vector3.zero;
-        trigger.Add<BoxCollider2D>().isTrigger = true;
-        trigger.Add<S_HeroTrigger>();
+        Scene.Trigger<S_HeroTrigger>(Level.Bart.gameObject);
         Level.Bart.itemDestructable.value = 1 << building;
     }
 

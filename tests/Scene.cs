@@ -34,6 +34,16 @@ static class Scene
         return root;
     }
 
+    // A trigger box tagged "HeroTrigger" on the owner, holding the given script.
+    public static T Trigger<T>(GameObject owner) where T : Component
+    {
+        GameObject go = Obj("Trigger", owner.transform);
+        go.tag = "HeroTrigger";
+        go.transform.localPosition = Vector3.zero;
+        go.Add<BoxCollider2D>().isTrigger = true;
+        return go.Add<T>();
+    }
+
     // Script exceptions the stand-in logged since the given log length.
     public static int Errors(int from)
     {

@@ -20,14 +20,6 @@ public class TurretTests
     }
 
     // A placed item with the child trigger the hero's trigger finds.
-    static T Trigger<T>(GameObject item) where T : Component
-    {
-        GameObject go = Scene.Obj("Trigger", item.transform);
-        go.tag = "HeroTrigger";
-        go.Add<BoxCollider2D>().isTrigger = true;
-        return go.Add<T>();
-    }
-
     static GameObject Enemy(float x)
     {
         GameObject go = Scene.Obj("Enemy");
@@ -102,11 +94,11 @@ public class TurretTests
 
         EngineHost.Reset();
         Level.Build();
-        Trigger<S_HeroTrigger>(Level.Bart.gameObject);
+        Scene.Trigger<S_HeroTrigger>(Level.Bart.gameObject);
         GameObject rail = Item("RailTurret", Level.Bart.transform.position);
         rail.Add<SpriteRenderer>();
         ParticleSystem gather = Scene.Obj("EnergyGathering", rail.transform).Add<ParticleSystem>();
-        S_RailTurretTrigger railTrigger = Trigger<S_RailTurretTrigger>(rail);
+        S_RailTurretTrigger railTrigger = Scene.Trigger<S_RailTurretTrigger>(rail);
         railTrigger.toward = -1;
         railTrigger.bulletSpeed = 20;
         railTrigger.bulletExistTime = 1;
@@ -136,7 +128,7 @@ public class TurretTests
         Transform barrel = Scene.Obj("Barrel", aim.transform).transform;
         S_TurretAim aimTurret = aim.Add<S_TurretAim>();
         aimTurret.aimmingPart = barrel;
-        Trigger<S_AimTurretTrigger>(aim).aimTurret = aimTurret;
+        Scene.Trigger<S_AimTurretTrigger>(aim).aimTurret = aimTurret;
         EngineHost.Step(3);
         EngineHost.Press("X_0");
         EngineHost.Step(3);
@@ -188,7 +180,7 @@ public class TurretTests
 
         EngineHost.Reset();
         Level.Build(true);
-        Trigger<S_HeroTrigger>(Level.Bart.gameObject);
+        Scene.Trigger<S_HeroTrigger>(Level.Bart.gameObject);
         GameObject aegisTrigger = GameObject.Find("AegisTrigger");
         aegisTrigger.tag = "HeroTrigger";
         aegisTrigger.Add<BoxCollider2D>().size = new Vector2(8, 4);

@@ -43,10 +43,7 @@ public class WorldTests
         EngineHost.Reset();
         int log = Debug.s_log.Count;
         Level.Build();
-        GameObject sensor = Scene.Obj("HeroTrigger", Level.Bart.transform);
-        sensor.transform.localPosition = Vector3.zero;
-        sensor.Add<BoxCollider2D>().isTrigger = true;
-        sensor.Add<S_HeroTrigger>();
+        Scene.Trigger<S_HeroTrigger>(Level.Bart.gameObject);
         S_HovercraftTrigger seat = Zone("HovercraftTrigger", -2.5f, "S_HovercraftTrigger").GetComponent<S_HovercraftTrigger>();
         GameObject body = Scene.Obj("Hovercraft");
         body.transform.position = new Vector3(-2.5f, 5, 0);
