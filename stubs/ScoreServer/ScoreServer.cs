@@ -76,13 +76,4 @@ public class ScoreServer : IDisposable
     }
 
     public void Dispose() { m_listener.Close(); }
-
-    static void Main(string[] args)
-    {
-        using (ScoreServer server = new ScoreServer(args.Length > 0 ? int.Parse(args[0]) : 8765))
-        {
-            Console.WriteLine("score server at " + server.BaseAddress);
-            Task.Delay(-1).Wait();
-        }
-    }
 }

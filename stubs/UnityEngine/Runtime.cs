@@ -25,7 +25,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             s_log.Add(message == null ? "Null" : message.ToString());
-            if (Environment.GetEnvironmentVariable("UNITY_LOG") != null) Console.Error.WriteLine(message);
         }
     }
 
