@@ -201,7 +201,7 @@ public class S_Dialog : MonoBehaviour {
 			// Cleared so TypeText can build the line letter by letter from empty.
 			m_heroBartDialog.GetComponentInChildren<TextMesh> ().text = string.Empty;
 
-			StartCoroutine (TypeText (m_heroBartDialog));
+			StartCoroutine ("TypeText", m_heroBartDialog);
 
 			m_message.mType = e_messageTypes.HERO_INDIALOG;
 			m_message.destination = S_HeroBart.S;
@@ -217,7 +217,7 @@ public class S_Dialog : MonoBehaviour {
 
 			m_heroCluDialog.GetComponentInChildren<TextMesh> ().text = string.Empty;
 
-			StartCoroutine (TypeText (m_heroCluDialog));
+			StartCoroutine ("TypeText", m_heroCluDialog);
 
 			m_message.mType = e_messageTypes.HERO_INDIALOG;
 			m_message.destination = S_HeroClu.S;

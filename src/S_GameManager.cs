@@ -728,6 +728,7 @@ public class S_GameManager : MonoBehaviour
     public void ResetData()
     {
         m_totalHealth = 100;
+        m_metric.heroHealth = m_totalHealth;
         m_isHerosInDialog = false;
         isGameEnd = false;
         // Both resources restart at 0, not the field default of 10.

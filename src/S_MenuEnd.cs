@@ -38,10 +38,10 @@ public class S_MenuEnd : S_Menu {
     {
         if (m_pauseChoose == 1)
         {
-            // A score lower than the fifth entry on the leaderboard makes the list, since a lower
-            // time is better, and only on difficulty above 0. Those players go to name entry
+            // A score lower than the fifth entry on the leaderboard, or any score while that slot
+            // is unfilled, makes the list, since a lower time is better, and only on difficulty above 0. Those players go to name entry
             // instead of the next level.
-            if (m_gameM.GetEndNum() == 0 && score < m_leadboard.topPlayers[4].score && m_gameM.gameDifficulty > 0)
+            if (m_gameM.GetEndNum() == 0 && (m_leadboard.topPlayers[4].name == null || score < m_leadboard.topPlayers[4].score) && m_gameM.gameDifficulty > 0)
             {
                 m_gameM.StopTimeCounting();
                 m_gameM.MenuStateTransation(S_MenuName.S);
@@ -95,7 +95,7 @@ public class S_MenuEnd : S_Menu {
                     // The adjusted score replaces the stored time, so later reads of the time
                     // count return this value.
                     m_gameM.SetTimeCounting(score);
-                    if (score < m_leadboard.topPlayers[4].score && m_gameM.gameDifficulty > 0)
+                    if ((m_leadboard.topPlayers[4].name == null || score < m_leadboard.topPlayers[4].score) && m_gameM.gameDifficulty > 0)
                     {
                         m_buttons[0].GetComponentInChildren<TextMesh>().text = "Leave Your Name";
                     }

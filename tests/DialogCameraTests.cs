@@ -9,8 +9,9 @@ public class DialogCameraTests
     static string Text(string box) { return GameObject.Find(box).GetComponent<TextMesh>().text; }
 
     // J19: a trigger plays Clu's line letter by letter, both heroes stop and face each other and the
-    // camera goes to the speaker; A completes and advances; the instruct image ends the run. A line
-    // with a forced facing turns Clu; action 12 starts the countdown; a tutor image stops time.
+    // camera goes to the speaker; A completes a line and B on the next frame types the next one
+    // whole; the instruct image ends the run. A line with a forced facing turns Clu; action 12
+    // starts the countdown; a tutor image stops time.
     [Fact]
     public void TriggerPlaysLinesActionsAndTutorImage()
     {
@@ -37,10 +38,13 @@ public class DialogCameraTests
         Assert.True(Level.Bart.facingRight);
         Assert.False(Level.Clu.facingRight);
         Assert.Same(Level.Clu.gameObject, Level.Camera.GetPoi());
-        A();
+        EngineHost.Press("A_0");
+        EngineHost.Step();
         Assert.Equal("Where are we\ngrandpa?", Text("CluDialogBox"));
-        A();
-        Assert.StartsWith(Text("BartDialogBox"), "This is Crater Forest");
+        EngineHost.Press("B_0");
+        EngineHost.Run(4f);
+        Assert.Equal("Where are we\ngrandpa?", Text("CluDialogBox"));
+        Assert.Equal("This is Crater Forest,\nan ancient place\nfossilized centuries\nlong ago.", Text("BartDialogBox"));
         Assert.Same(Level.Bart.gameObject, Level.Camera.GetPoi());
         for (int i = 0; i < 6; i++) A();
         Assert.Equal(e_playerStatus.MOVING, Level.Bart.heroStatus);

@@ -39,11 +39,11 @@ public class LeaderboardTests
     }
 
     // J9: after the curtain the end menu opens with the ending's title; continue reloads the level;
-    // a top-five time on Insame goes to name entry.
+    // a clear with no hit shows full health, and any time on Insame beats a board short of five.
     [Fact]
     public void EndMenuShowsTheEndingAndContinues()
     {
-        using (FullBoard())
+        using (Server("Ann", -95, "Bob", -300))
         {
             S_GameManager gm = Game.Start();
             Pad.Send("a", "down", "a");
@@ -63,6 +63,7 @@ public class LeaderboardTests
             gm.EndGame(0);
             Pad.Send("wait 2.5");
             Assert.Equal("Congratulation!!\nyou finish the Insame Mode in 00:04", Game.Text("EndMenu/Title"));
+            Assert.Contains("Hero's left health:100\n", Game.Text("EndMenu/Tip"));
             Assert.Equal("Leave Your Name", Game.Text("EndMenu/Button1"));
             Pad.Send("a");
             Assert.True(Game.Shown("NameMenu"));

@@ -30,6 +30,17 @@ public class TurretTests
         return go;
     }
 
+    // A trap's disarmed TrapTrigger: a player weapon on the trap.
+    static Collider2D TrapTrigger(GameObject trap, int attack, e_damageEffectTypes effect)
+    {
+        S_DestructableWeapon weapon = Enemies.Weapon(trap.transform.position, attack, effect, 2f);
+        weapon.gameObject.name = "TrapTrigger";
+        weapon.transform.parent = trap.transform;
+        Collider2D trigger = weapon.GetComponent<Collider2D>();
+        trigger.enabled = false;
+        return trigger;
+    }
+
     static GameObject Item(string name, Vector3 at)
     {
         GameObject go = Scene.Obj(name);
@@ -39,8 +50,8 @@ public class TurretTests
     }
 
     // J24: armed turrets fire their bursts only in battle, each shot with its angle's velocity,
-    // a flipped one the other way; an explosive trap blows when an enemy touches it; a slow trap
-    // arms when built; Bart drives the aim turret and charges and fires the rail turret.
+    // a flipped one the other way; an explosive trap blows and hurts an enemy that touches it; a
+    // slow trap arms when built and slows an enemy that walks in; Bart drives the aim turret and charges and fires the rail turret.
     [Fact]
     public void TurretsFireInBattleTrapsArmAndBartDrivesTurrets()
     {
@@ -63,14 +74,12 @@ public class TurretTests
         turrets[1].Flip();
         GameObject trap = Item("Trap_Explosive", new Vector3(-20, 1, 0));
         trap.Add<BoxCollider2D>().isTrigger = true;
-        Collider2D blast = Scene.Obj("TrapTrigger", trap.transform).Add<CircleCollider2D>();
-        blast.enabled = false;
+        Collider2D blast = TrapTrigger(trap, 5, e_damageEffectTypes.DAMAGE_DIRECT);
         trap.Add<S_TrapExplosive>().isSetWhenBuild = false;
         GameObject slow = Item("Trap_Slow", new Vector3(-30, 1, 0));
         Animator slowAnim = slow.Add<Animator>();
         slowAnim.enabled = false;
-        Collider2D slowTrigger = Scene.Obj("TrapTrigger", slow.transform).Add<BoxCollider2D>();
-        slowTrigger.enabled = false;
+        Collider2D slowTrigger = TrapTrigger(slow, 0, e_damageEffectTypes.DAMAGE_SLOW);
         S_TrapSlow slowTrap = slow.Add<S_TrapSlow>();
 
         EngineHost.Run(0.5f);
@@ -85,11 +94,18 @@ public class TurretTests
 
         slowTrap.SetTrap();
         Assert.True(slowTrigger.enabled && slowAnim.enabled);
-        Enemy(-17).rigidbody2D.velocity = new Vector2(-10, 0);
+        GameObject walker = Enemies.Enemy("Walker", "S_Enemy1_Attack");
+        walker.transform.position = new Vector3(-17, 1, 0);
+        S_Enemy enemy = walker.GetComponent<S_Enemy>();
+        enemy.speedH = 10;
+        walker.SetActive(true);
         EngineHost.Run(0.3f);
         Assert.True(blast.enabled);
+        Assert.Equal(13, walker.GetComponent<S_EnemyDestructable>().curHP); // 5 raised 40% at difficulty -2
         EngineHost.Run(0.2f);
         Assert.True(trap == null);
+        for (int i = 0; i < 100 && walker.transform.position.x > -29.5f; i++) EngineHost.Step();
+        Assert.Equal(5f, enemy.speedH);
         Assert.Equal(0, Scene.Errors(log));
 
         EngineHost.Reset();
