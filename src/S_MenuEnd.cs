@@ -39,8 +39,8 @@ public class S_MenuEnd : S_Menu {
         if (m_pauseChoose == 1)
         {
             // A score lower than the fifth entry on the leaderboard, or any score while that slot
-            // is unfilled, makes the list, since a lower time is better, and only on difficulty above 0. Those players go to name entry
-            // instead of the next level.
+            // is unfilled, makes the list, since a lower time is better, and only on difficulty
+            // above 0. Those players go to name entry instead of the next level.
             if (m_gameM.GetEndNum() == 0 && (m_leadboard.topPlayers[4].name == null || score < m_leadboard.topPlayers[4].score) && m_gameM.gameDifficulty > 0)
             {
                 m_gameM.StopTimeCounting();

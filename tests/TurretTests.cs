@@ -19,7 +19,7 @@ public class TurretTests
         return go;
     }
 
-    // A placed item with the child trigger the hero's trigger finds.
+    // A bare enemy-tagged body at x, for the base alarm to count.
     static GameObject Enemy(float x)
     {
         GameObject go = Scene.Obj("Enemy");

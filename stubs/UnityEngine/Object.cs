@@ -157,7 +157,6 @@ namespace UnityEngine
             foreach (Transform child in go.m_transform.m_children.ToArray()) Collect(child.gameObject, found);
         }
 
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
         public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }

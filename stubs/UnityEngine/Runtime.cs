@@ -112,8 +112,6 @@ namespace UnityEngine
         public static int width = 1280;
     }
 
-    public sealed class GUILayoutOption { }
-
     public static class GUI
     {
         internal static string s_click;
@@ -131,10 +129,10 @@ namespace UnityEngine
 
     public static class GUILayout
     {
-        public static void BeginHorizontal(params GUILayoutOption[] options) { }
+        public static void BeginHorizontal() { }
         public static void EndHorizontal() { }
-        public static void Label(string text, params GUILayoutOption[] options) { GUI.s_labels.Add(text); }
-        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Button(new Rect(), text); }
+        public static void Label(string text) { GUI.s_labels.Add(text); }
+        public static bool Button(string text) { return GUI.Button(new Rect(), text); }
     }
 
     // A real HTTP GET; a coroutine that yields it waits until it is done.
