@@ -13,7 +13,6 @@ public static class MenuScene
         manager.SetActive(false);
         manager.AddComponent("AudioSource");
         S_GameManager gm = (S_GameManager)manager.AddComponent("S_GameManager");
-        gm.keepThis = false;
         gm.a_menuMusic = Clip("MenuMusic");
         gm.a_gameOverSFX = Clip("GameOver");
         gm.a_GUISelect = Clip("Select");

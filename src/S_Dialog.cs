@@ -131,12 +131,15 @@ public class S_Dialog : MonoBehaviour {
 				m_dialogM.isDialogFinish = true;
 
 				// This runs the entry's action at once, so instruction text never waits for input.
-				// The text is written only after CheckDialog returns, so it is set even if the
-				// action already moved on.
+				// The text is written after CheckDialog returns, unless the action already played
+				// another entry.
+				int dialogNum = m_currentDialogNum;
 				CheckDialog ();                
 
-				m_instructDialog.GetComponentInChildren<TextMesh> ().text = m_dialogString;
-				ShowDialog (m_instructDialog);
+				if (m_currentDialogNum == dialogNum) {
+					m_instructDialog.GetComponentInChildren<TextMesh> ().text = m_dialogString;
+					ShowDialog (m_instructDialog);
+				}
 
 				break;
 

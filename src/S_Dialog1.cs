@@ -197,7 +197,8 @@ public class S_Dialog1 : S_Dialog {
 
 		//trigger3---------------
 		dialog.dialogText="";
-		// From here on, until 345, entries show as INSTRUCT_TEXT because dialogType is not reset.
+		// From here on, until 345, entries with no hero show as INSTRUCT_TEXT because dialogType
+		// is not reset; hero lines show in their hero's box whatever the type.
 		dialog.dialogType=e_dialogTypes.INSTRUCT_TEXT;
 		dialog.hero=e_heroTypes.NONE;
 		dialog.data=null;

@@ -48,6 +48,7 @@ public class S_DialogObjectTrigger1 : S_DialogTrigger {
 	protected override IEnumerator DelayDialog(float waitTime) {
 		yield return new WaitForSeconds(waitTime);
 		dialog_M.PlayNextDialog();
-		Destroy(this.gameObject);
+		// Kept 0.2 s longer, so a short delay does not cancel the PlayEffect invoke.
+		Destroy(this.gameObject, 0.2f);
 	}
 }

@@ -6,7 +6,7 @@ public class S_GameManager : MonoBehaviour
     
     public static S_GameManager S;
 
-    public bool keepThis = true;
+    public bool keepThis = false;
 
     public int currentScene;
 
@@ -334,7 +334,7 @@ public class S_GameManager : MonoBehaviour
     /// <summary>
     /// This toggles split mode. The first call looks up the cameras and the midpoint, then points
     /// the main camera at the midpoint. The second call disables both split cameras and the
-    /// midpoint follower.
+    /// midpoint follower, and gives the screen back to the main camera.
     /// </summary>
     public void SetSplitCamera()
     {
@@ -366,6 +366,8 @@ public class S_GameManager : MonoBehaviour
             {
                 splitCameraObject[i].GetComponent<Camera>().enabled = false;
             }
+            m_camera.gameObject.GetComponent<Camera>().enabled = true;
+            isScreenSplit = false;
             herosMiddlePoint.GetComponent<S_HeroMiddlePoint>().enabled = false;
         }
         

@@ -468,8 +468,14 @@ public class S_HERO : S_GameEntity
             }
         }
 
-        // If every node is locked, itemAmount is 0 and RerenderMenu will index an empty list.
+        // If every node is locked there is nothing to show, and the menu closes again.
         itemAmount = m_menuNodeList.Count;
+        if (itemAmount == 0)
+        {
+            heroStatus = e_playerStatus.MOVING;
+            CloseItemMenu();
+            return;
+        }
 
         // start for the left most
         selectedItemNum = 0;
@@ -658,6 +664,10 @@ public class S_HERO : S_GameEntity
         {
             Destroy(tmpItemSet);
         }
+        if (itemAmount == 0)
+        {
+            return;
+        }
         
         // clear itemNum
         m_menuNodeList[selectedItemNum].buildingMenu.itemDetail.localPosition = Vector3.zero;
@@ -764,7 +774,7 @@ public class S_HERO : S_GameEntity
 
             if (transform.position.x - m_characterX >= 0.75 || transform.position.x - m_characterX <= -0.75)
             {
-                if(m_characterX >= 0)
+                if(transform.position.x >= 0)
                 {
                     m_characterX += 1;
                 }

@@ -270,6 +270,8 @@ public class S_HeroBart : S_HERO
     {
         if (m_item == null) {
 
+            // The sub-menu's destruct has no cursor item.
+            DestructComplete();
             return;
         }
 
@@ -453,8 +455,9 @@ public class S_HeroBart : S_HERO
                 heroStatus          = e_playerStatus.ITEM_BUILDING;
 
                 // The item to tear down is the parent of the trigger object, and it is handed to
-                // the build timer like a normal build.
+                // the build timer with no cursor item, so the timer ends in DestructComplete.
                 destructItme        = m_triggerObject.transform.parent.gameObject;
+                m_item              = null;
 
                 CloseItemMenu();
 

@@ -39,6 +39,7 @@ public class S_HeroDestructable : S_DestructableEntity
 			//play sound
 			audio.PlayOneShot(a_hitSound);
 			ShowHurtAlert();
+			Invoke("ResetVars",0.2f);
 
 			S_Destructable isDestructable = obj.GetComponent<S_Destructable>();
 			// Sound and alert have already played even if the enemy has no S_Destructable.
@@ -69,8 +70,6 @@ public class S_HeroDestructable : S_DestructableEntity
 			message.data=impactDate;
 			
 			m_gameM.TranslateMessage(message);
-
-			Invoke("ResetVars",0.2f);
 		}
 	}
 

@@ -64,8 +64,7 @@ public class S_InputManager : MonoBehaviour {
 
         if (GameObject.Find("GUICamera") != null)
         {
-            // Only fetched when the object exists; the debug buttons that toggle this camera
-            // assume it was found.
+            // Only fetched when the object exists; RecordButtonOn assumes it was found.
             GUICamera = GameObject.Find("GUICamera").GetComponent<Camera>();
         }
 
@@ -342,7 +341,7 @@ public class S_InputManager : MonoBehaviour {
             {
                 isTriggerFunctionOn = !isTriggerFunctionOn;
             }
-            if (GUI.Button(new Rect(0,100,80,20),"GUI_Option."))
+            if (GUI.Button(new Rect(0,100,80,20),"GUI_Option.") && GUICamera != null)
             {
                 GUICamera.camera.enabled = !GUICamera.camera.enabled;
             }

@@ -14,8 +14,8 @@ public class S_Level1 : S_Level {
 		
 		base.Start();
 		
-		// Runs after base.Start has already called LoadLevel, so these amounts of 1 override the
-		// amounts set there for save points 1 to 6.
+		// Runs after base.Start has already called LoadLevel; SetResourceAmount adds, so each save
+		// point starts with 1 more than the amounts set there.
 		m_gameM.SetResourceAmount(e_resourceTypes.RESOURCE_DEFENSE, 1);
 		m_gameM.SetResourceAmount(e_resourceTypes.RESOURCE_OFFENSE, 1);
 	}

@@ -49,7 +49,7 @@ public class S_MenuTutor : S_Menu {
 	}
 
 	private void HideTutorial(){
-		m_tutors[previousTutorNum].localPosition = Vector3.zero;
+		m_tutors[previousTutorNum].localPosition = new Vector3(0,0,-100);
 		previousTutorNum = 0;
 	}
 

@@ -130,8 +130,9 @@ public class BuildingTests
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J17: from the starting tables Bart's turrets are locked and not offered; X at a chest
-    // unlocks its node (category and turret) and the menu offers it from then on.
+    // J17: from the starting tables Bart's turrets are locked and not offered; their category
+    // unlocked alone opens nothing; X at a chest unlocks its node (category and turret) and the
+    // menu offers it from then on.
     [Fact]
     public void ChestUnlocksTurretNodeInBartsMenu()
     {
@@ -154,6 +155,12 @@ public class BuildingTests
         Stick(1f);
         Assert.Equal(mid, At("BartModifyType"));
         Press("B_0");
+        S_HerosBuildingData.S.UnlockNode(e_heroTypes.BART, new[] { 1 });
+        Press("Y_0");
+        Stick(1f);
+        Press("A_0");
+        Assert.Equal(e_playerStatus.MOVING, Level.Bart.heroStatus);
+        Assert.Equal(0, Scene.Errors(log));
 
         Press("X_0");
         Assert.True(chest.GetComponent<Animator>().m_triggers.Contains("OpenChest"));

@@ -11,7 +11,8 @@ public class DialogCameraTests
     // J19: a trigger plays Clu's line letter by letter, both heroes stop and face each other and the
     // camera goes to the speaker; A completes a line and B on the next frame types the next one
     // whole; the instruct image ends the run. A line with a forced facing turns Clu; action 12
-    // starts the countdown; a tutor image stops time.
+    // starts the countdown; a tutor image stops time; the falling wall's trigger drops it, plays
+    // its effect and the next line.
     [Fact]
     public void TriggerPlaysLinesActionsAndTutorImage()
     {
@@ -75,12 +76,26 @@ public class DialogCameraTests
         Assert.True(tutor == null);
         Assert.Equal("InstructImage", GameObject.Find("Instruct7").transform.parent.name);
         Assert.Equal(e_playerStatus.MOVING, Level.Bart.heroStatus);
+
+        GameObject wall = Scene.Obj("FallingWall");
+        wall.Add<Rigidbody2D>().isKinematic = true;
+        Scene.Obj("Dust", wall.transform).Add<AudioSource>().clip = new AudioClip();
+        GameObject drop = Scene.Obj("WallTrigger");
+        drop.transform.position = Level.Bart.transform.position;
+        drop.Add<BoxCollider2D>().isTrigger = true;
+        drop.Add<S_DialogObjectTrigger1>().num = 1;
+        Level.DialogM.SetDialogNum(0);
+        EngineHost.Run(0.3f);
+        Assert.False(wall.rigidbody2D.isKinematic);
+        Assert.True(wall.GetComponentInChildren<AudioSource>().isPlaying);
+        Assert.StartsWith(Text("BartDialogBox"), "This is Crater Forest");
         Assert.Equal(0, Scene.Errors(log));
     }
 
     // J27: the camera eases after its target above its lower bound, shakes and settles, zooms to a
     // target and back and then plays the next line; far-apart heroes split the screen (the right
-    // camera on the right hero), close ones join it; an anchor sits at its GUICamera viewport point.
+    // camera on the right hero), close ones join it; split mode turned off gives the screen back
+    // and turned on splits it again; an anchor sits at its GUICamera viewport point.
     [Fact]
     public void CameraFollowsShakesZoomsAndSplits()
     {
@@ -148,6 +163,13 @@ public class DialogCameraTests
         Assert.True(Level.Camera.camera.enabled);
         Assert.False(split[0].camera.enabled || split[1].camera.enabled);
         Assert.Same(cam, split[0].transform.parent);
+        Level.Clu.transform.position = new Vector3(20, 1.1f, 0);
+        EngineHost.Step();
+        Level.GM.SetSplitCamera();
+        Assert.True(Level.Camera.camera.enabled);
+        Level.GM.SetSplitCamera();
+        EngineHost.Step();
+        Assert.False(Level.Camera.camera.enabled);
         Assert.Equal(0, Scene.Errors(log));
     }
 }

@@ -45,14 +45,23 @@ public class HealthTests
 
     static float Curtain() { return GameObject.Find("EndCurtain").renderer.material.color.a; }
 
-    // J20: an enemy knocks Bart back and lowers the shared health on the HUD; at 0 the curtain
-    // falls and the end menu tells Bart's ending (2); a later GAME_CLEAR changes nothing.
+    // J20: an enemy knocks Bart back and lowers the shared health on the HUD (after an enemy body
+    // that deals no damage); at 0 the curtain falls and the end menu tells Bart's ending (2); a
+    // later GAME_CLEAR changes nothing.
     [Fact]
     public void EnemyHitsLowerHealthAndBartDownedEndsGame()
     {
         EngineHost.Reset();
         int log = Debug.s_log.Count;
         Build();
+        GameObject body = Scene.Obj("Body");
+        body.tag = "Enemy";
+        body.transform.position = Level.Bart.transform.position + new Vector3(0.5f, 0, 0);
+        body.Add<Rigidbody2D>();
+        body.Add<BoxCollider2D>();
+        EngineHost.Step(2);
+        Object.Destroy(body);
+        EngineHost.Run(0.5f);
         Enemy(Level.Bart.transform.position.x + 0.5f, 1.1f, 60);
         EngineHost.Step(2);
         Assert.Equal("40", GameObject.Find("HeartCount").GetComponent<TextMesh>().text);
