@@ -166,16 +166,14 @@ public class S_DestructableEntity : S_Destructable {
 
 	// 計算傷害方法
 	public virtual int CalculateDMG(S_Destructable attacker) {
-		// Random.Range with ints excludes the upper bound, so unitMaxATK and unitMaxDEF are never
-		// rolled unless min equals max.
-		int randomDMG = Random.Range(attacker.unitMinATK, attacker.unitMaxATK);
-		int defend = Random.Range(unitMinDEF, unitMaxDEF);
+		// Random.Range with ints excludes the upper bound, hence the + 1.
+		int randomDMG = Random.Range(attacker.unitMinATK, attacker.unitMaxATK + 1);
+		int defend = Random.Range(unitMinDEF, unitMaxDEF + 1);
 
 		int dmg = randomDMG - defend;
 
-		// A negative result becomes 1 but a result of exactly 0 stays 0, e.g. ATK 3 against DEF 3
-		// deals 0.
-		if (dmg < 0) {
+		// A result of zero or less becomes 1, e.g. ATK 3 against DEF 3 deals 1.
+		if (dmg <= 0) {
 			dmg = 1;
 		}
 

@@ -29,9 +29,9 @@ public class S_Elevator : MonoBehaviour {
 	void Update () {
 
 		if(isElevatorMoving){
-			transform.Translate(moveSpeed);
-			// Arrival is a distance of 0.25 or less, then the elevator snaps to the point; an
-			// overshoot larger than one frame's step could miss it.
+			// The step is cut short at the point, so a step longer than the arrival distance of
+			// 0.25 can't pass it; on arrival the elevator snaps to the point.
+			transform.Translate(Vector3.ClampMagnitude(moveSpeed, Vector3.Distance(transform.position,elevatorPoint[elevatorPosition].position)));
 			if(Vector3.Distance(transform.position,elevatorPoint[elevatorPosition].position) <= 0.25f){
 				MoveElevator(0);
 				transform.position = elevatorPoint[elevatorPosition].position;

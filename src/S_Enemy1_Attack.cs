@@ -61,10 +61,10 @@ public class S_Enemy1_Attack : S_GroundEnemy {
 				if(!targets.Contains((Collider2D)message.data)){
 					targets.Add((Collider2D)message.data);
 				}
-				// When slowed, the slowed walk ratio is carried over to spin, e.g. speedH 1,
-				// originSpeed 2, spinSpeed 4 gives 2.
+				// When slowed, the first target carries the slowed walk ratio over to spin, e.g.
+				// speedH 1, originSpeed 2, spinSpeed 4 gives 2.
 				if(!isBeenSlow)	this.speedH = spinSpeed;
-				else this.speedH = this.speedH / originSpeed * spinSpeed;
+				else if(targets.Count == 1) this.speedH = this.speedH / originSpeed * spinSpeed;
 				Attack();
 				break;
 			case e_messageTypes.ENEMY_TARGETOUT:

@@ -57,6 +57,9 @@ public class S_Enemy3_Attack : S_GroundEnemy {
 		if(this.digestTimeCounter >= this.digestTime || this.isJump){
 			if(this.digestObject != null){
 				Destroy(this.digestObject.gameObject);
+			}
+			// A swallowed building destroyed by something else still ends the digest.
+			if(this.isDigest){
 				this.ResetVars();
 			}
 		}

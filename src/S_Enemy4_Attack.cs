@@ -102,6 +102,10 @@ public class S_Enemy4_Attack : S_GroundEnemy {
 			case e_messageTypes.ENEMY_DISARM:
 				this.isWithShield = false;
 				this.PlayAnimation("Disarm");
+				// Targets recorded while shielded are struck now.
+				if(targets.Count > 0){
+					Attack();
+				}
 				break;	
 			}
 			

@@ -79,8 +79,8 @@ public class S_EnemyDestructable : S_DestructableEntity {
 			attackerHpDec = (int) (attackerHpDec * (1f + (0 - gameDifficulty) * 0.2f));
 			int opponentDefDec = UnityEngine.Random.Range(this.unitMinDEF, this.unitMaxDEF + 1);
 			newDMG = attackerHpDec - opponentDefDec;
-			// Negative results become 1, but an exact zero stays 0.
-			if(newDMG < 0) newDMG = 1;
+			// Results of zero or less become 1.
+			if(newDMG <= 0) newDMG = 1;
 		}
 		//Calculate the SubEffect.
 		if(attacker.getDamageEffect() == e_damageEffectTypes.DAMAGE_SLOW){

@@ -435,7 +435,7 @@ public class S_EnemyLevel : MonoBehaviour
     public void ShowPhaseHint(int phaseType)
     {
         // phaseType 1 selects the player hint and 2 selects the enemy hint.
-        GameObject phase = new GameObject();
+        GameObject phase = null;
         if (phaseType == 1)
         {
             phase = GUIPlayerPhaseHint;

@@ -27,17 +27,19 @@ public class S_MovingObject : MonoBehaviour {
 	}
 	
 	protected virtual void GetSpeed() {
-		if (currentPoint + 1 != pointAmount) {
+		if (currentPoint == 0) {
+			isRevert = false;
+		}
+		if (currentPoint + 1 != pointAmount && !isRevert) {
 			moveDirection = (movingPoints[currentPoint + 1].position - movingPoints[currentPoint].position).normalized;
 			currentPoint ++;
 		} else {
-			// With isRotate the path loops back to point 0, otherwise it steps back one point.
+			// With isRotate the path loops back to point 0, otherwise it steps back one point at a
+			// time until point 0.
 			if (isRotate) {
 				moveDirection = (movingPoints[0].position - movingPoints[currentPoint].position).normalized;
 				currentPoint = 0;
 			} else {
-				// isRevert is set but never cleared, and a later step from a middle point still
-				// heads forward.
 				moveDirection = (movingPoints[currentPoint - 1].position - movingPoints[currentPoint].position).normalized;
 				isRevert = true;
 

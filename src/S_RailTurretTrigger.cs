@@ -59,7 +59,9 @@ public class S_RailTurretTrigger : S_TriggeredObject {
 		
 		// m_particle is set only by ChargeTurret, so a release before any charge has nothing to
 		// attach.
-		m_particle.transform.parent = bulletProjectile.transform;
+		if (m_particle != null) {
+			m_particle.transform.parent = bulletProjectile.transform;
+		}
 
 		energyGathering.Stop();
 

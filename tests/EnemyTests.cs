@@ -5,8 +5,10 @@ using Xunit;
 public class EnemyTests
 {
     // J22: a spawned enemy walks toward Base and recoils off a Building; its view field reports a
-    // hero and Enemy1 spins faster meanwhile; Enemy4 loses its shield and is disarmed; the spider
-    // boss stops, shakes the camera and wakes its spiders.
+    // hero and Enemy1 spins faster meanwhile (a slowed one, at the slowed ratio, however many
+    // come); Enemy4 loses its shield and strikes the hero already in range; Enemy3 swallows a
+    // building and walks on when it is destroyed; the spider boss stops, shakes the camera and
+    // wakes its spiders.
     [Fact]
     public void EnemiesWalkRecoilTargetAndAttack()
     {
@@ -35,14 +37,34 @@ public class EnemyTests
         Level.Clu.transform.position = new Vector3(0, 1.1f, 0);
         EngineHost.Step(2);
         Assert.Equal(2f, enemy.speedH);
+        enemy.SetSpeedByRate(0.5f);
+        Level.Clu.transform.position = Level.Bart.transform.position = enemy.transform.position + new Vector3(2, 0, 0);
+        EngineHost.Step(2);
+        Assert.Equal(2.5f, enemy.speedH);
 
         GameObject shielded = (GameObject)Object.Instantiate(Resources.Load("R_Enemies/Enemy1_2_Attack"), new Vector3(30, 1, 0), Quaternion.identity);
         S_Enemy4_Attack enemy4 = shielded.GetComponent<S_Enemy4_Attack>();
+        Level.Clu.transform.position = new Vector3(27.5f, 1.1f, 0);
         EngineHost.Step();
         Enemies.Weapon(shielded.transform.Find("Shield").position, 5);
         EngineHost.Step(2);
         Assert.False(enemy4.isWithShield);
         Assert.Contains("Disarm", shielded.GetComponent<Animator>().m_triggers);
+        Assert.NotNull(GameObject.Find("Enemy4_Melee(Clone)"));
+
+        GameObject blob = (GameObject)Object.Instantiate(Resources.Load("R_Enemies/Enemy3_Attack"), new Vector3(70, 1, 0), Quaternion.identity);
+        S_Enemy3_Attack enemy3 = blob.GetComponent<S_Enemy3_Attack>();
+        S_EnemyViewField view = blob.GetComponentInChildren<S_EnemyViewField>();
+        view.isOpenTriggerStay = true;
+        view.whatIsTriggered.value = 1;
+        GameObject food = Scene.Obj("Food");
+        food.tag = "Building";
+        food.Add<BoxCollider2D>().transform.position = new Vector3(68, 1, 0);
+        EngineHost.Step(3);
+        Assert.Same(food, enemy3.digestObject);
+        Object.Destroy(food);
+        EngineHost.Run(5f);
+        Assert.False(enemy3.isStopMovement);
 
         Transform spiders = Scene.Obj("BossAttackSpiders").transform;
         for (int i = 0; i < 3; i++)

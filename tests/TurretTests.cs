@@ -51,7 +51,9 @@ public class TurretTests
 
     // J24: armed turrets fire their bursts only in battle, each shot with its angle's velocity,
     // a flipped one the other way; an explosive trap blows and hurts an enemy that touches it; a
-    // slow trap arms when built and slows an enemy that walks in; Bart drives the aim turret and charges and fires the rail turret.
+    // slow trap arms when built and slows an enemy that walks in; Bart drives the aim turret, and
+    // takes the rail turret with a tap (pressed and released in one frame) that fires at once,
+    // then charges and fires it.
     [Fact]
     public void TurretsFireInBattleTrapsArmAndBartDrivesTurrets()
     {
@@ -122,6 +124,10 @@ public class TurretTests
         railTrigger.chargingParticle = Level.Prefab("Charge");
         railTrigger.chargingParticle.Add<ParticleEmitter>();
         EngineHost.Step(3);
+        Level.GM.TranslateMessage(new GameInputMessage { mType = e_messageTypes.INPUT_X_DOWN });
+        Level.GM.TranslateMessage(new GameInputMessage { mType = e_messageTypes.INPUT_X_UP });
+        EngineHost.Step(3);
+        Assert.Single(Shots("RailShot"));
 
         EngineHost.Hold("X_0", true);
         EngineHost.Run(1.5f);

@@ -36,7 +36,7 @@ public class WorldTests
 
     // J26: Bart takes the hovercraft with X and the stick moves it, X gives it back; X at the
     // elevator trigger makes him swing, and after the delay each listed elevator goes to its next
-    // point and stops there.
+    // point and stops there, a fast one too.
     [Fact]
     public void HovercraftAndElevatorsAnswerBartsX()
     {
@@ -51,7 +51,8 @@ public class WorldTests
         S_ElevatorTrigger lever = Zone("ElevatorTrigger", 20, "S_ElevatorTrigger").GetComponent<S_ElevatorTrigger>();
         S_Elevator lift = Elevator("Lift", 0.1f, Point(30, 0), Point(30, 5));
         S_Elevator loop = Elevator("Loop", 0.2f, Point(40, 0), Point(44, 0), Point(44, 4));
-        lever.m_elevator = new[] { lift.gameObject, loop.gameObject };
+        S_Elevator fast = Elevator("Fast", 1, Point(50, 0), Point(50, 5.5f));
+        lever.m_elevator = new[] { lift.gameObject, loop.gameObject, fast.gameObject };
         EngineHost.Step(3);
 
         EngineHost.Press("X_0");
@@ -81,14 +82,16 @@ public class WorldTests
         EngineHost.Run(1.8f);
         Assert.Equal(new Vector3(30, 5, 0), lift.transform.position);
         Assert.Equal(new Vector3(44, 0, 0), loop.transform.position);
+        Assert.Equal(new Vector3(50, 5.5f, 0), fast.transform.position);
         EngineHost.Run(1f);
         Assert.Equal(new Vector3(44, 0, 0), loop.transform.position);
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J26: S_MovingObject turns at each point and loops; S_PointTravel runs down, left and back
-    // up to the origin at 2 units/s; a horizontal S_MovingCloud drifts to its next point, then
-    // starts again from the first, keeping its own height.
+    // J26: S_MovingObject turns at each point and loops, or without isRotate runs back to its
+    // first point; S_PointTravel runs down, left and back up to the origin at 2 units/s; a
+    // horizontal S_MovingCloud drifts to its next point, then starts again from the first,
+    // keeping its own height.
     [Fact]
     public void MoversFollowTheirPoints()
     {
@@ -96,6 +99,10 @@ public class WorldTests
         S_MovingObject mover = Scene.Obj("Mover").Add<S_MovingObject>();
         mover.movingSpeed = 0.5f;
         mover.movingPoints = new[] { Point(0, 0), Point(2, 0), Point(2, 2) };
+        S_MovingObject back = Scene.Obj("Back").Add<S_MovingObject>();
+        back.isRotate = false;
+        back.movingSpeed = 0.5f;
+        back.movingPoints = new[] { Point(0, 0), Point(1, 0), Point(2, 0) };
         Transform travel = Scene.Obj("Travel").transform;
         travel.gameObject.Add<S_PointTravel>();
         GameObject cloudGo = Scene.Obj("Cloud");
@@ -110,6 +117,7 @@ public class WorldTests
         EngineHost.Step(4);
         Assert.Equal(new Vector3(2, 2, 0), mover.transform.position);
         Assert.Equal(0, mover.currentPoint);
+        Assert.Equal(Vector3.zero, back.transform.position);
         EngineHost.Step(6);
         Assert.True(Vector3.Distance(Vector3.zero, mover.transform.position) < 0.25f);
         Assert.Equal(1, mover.currentPoint);
