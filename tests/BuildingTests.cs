@@ -59,7 +59,7 @@ public class BuildingTests
 
     static string Defense() { return GameObject.Find("DefenseCount").GetComponent<TextMesh>().text; }
 
-    // J16: Y opens Bart's menu, the stick moves it, A selects the block, the stick places it, A
+    // Y opens Bart's menu, the stick moves it, A selects the block, the stick places it, A
     // builds; after the build time it stands and its cost is gone. The delete tool removes it and
     // refunds one; Clu's slow trap arms when built; too little resource flashes the counter red.
     [Fact]
@@ -130,7 +130,7 @@ public class BuildingTests
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J17: from the starting tables Bart's turrets are locked and not offered; their category
+    // From the starting tables Bart's turrets are locked and not offered; their category
     // unlocked alone opens nothing; X at a chest unlocks its node (category and turret) and the
     // menu offers it from then on.
     [Fact]
@@ -175,7 +175,7 @@ public class BuildingTests
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J18: a pickup touched by a "Player" adds one to its counter and goes; a flower grows to its
+    // A pickup touched by a "Player" adds one to its counter and goes; a flower grows to its
     // full stage over its spawn time, gives one when touched and grows again.
     [Fact]
     public void PickupAndGrownFlowerGiveOneResource()

@@ -4,7 +4,7 @@ using Xunit;
 
 public class DataTests
 {
-    // J11: progress is read from a copy of the shipped Data.xml, written back, and read again.
+    // Progress is read from a copy of the shipped Data.xml, written back, and read again.
     [Fact]
     public void LevelIsLoadedSavedAndLoadedAgain()
     {

@@ -8,7 +8,7 @@ public class DialogCameraTests
 
     static string Text(string box) { return GameObject.Find(box).GetComponent<TextMesh>().text; }
 
-    // J19: a trigger plays Clu's line letter by letter, both heroes stop and face each other and the
+    // A trigger plays Clu's line letter by letter, both heroes stop and face each other and the
     // camera goes to the speaker; A completes a line and B on the next frame types the next one
     // whole; the instruct image ends the run. A line with a forced facing turns Clu; action 12
     // starts the countdown; a tutor image stops time; the falling wall's trigger drops it, plays
@@ -92,7 +92,7 @@ public class DialogCameraTests
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J27: the camera eases after its target above its lower bound, shakes and settles, zooms to a
+    // The camera eases after its target above its lower bound, shakes and settles, zooms to a
     // target and back and then plays the next line; far-apart heroes split the screen (the right
     // camera on the right hero), close ones join it; split mode turned off gives the screen back
     // and turned on splits it again; an anchor sits at its GUICamera viewport point.

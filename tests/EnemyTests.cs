@@ -4,7 +4,7 @@ using Xunit;
 
 public class EnemyTests
 {
-    // J22: a spawned enemy walks toward Base and recoils off a Building; its view field reports a
+    // A spawned enemy walks toward Base and recoils off a Building; its view field reports a
     // hero and Enemy1 spins faster meanwhile (a slowed one, at the slowed ratio, however many
     // come); Enemy4 loses its shield and strikes the hero already in range; Enemy3 swallows a
     // building and walks on when it is destroyed; the spider boss stops, shakes the camera and
@@ -95,7 +95,7 @@ public class EnemyTests
         Assert.DoesNotContain(Debug.s_log.Skip(log), l => l.Contains("Exception"));
     }
 
-    // J23: a player weapon's rolled damage, less 20% at difficulty 1, comes off the enemy's HP,
+    // A player weapon's rolled damage, less 20% at difficulty 1, comes off the enemy's HP,
     // pops up as a number and flashes the sprite; a slowing weapon halves its speed until it
     // leaves; at 0 HP the enemy drops mana, leaves the wave count and is destroyed.
     [Fact]

@@ -45,7 +45,7 @@ public class HealthTests
 
     static float Curtain() { return GameObject.Find("EndCurtain").renderer.material.color.a; }
 
-    // J20: an enemy knocks Bart back and lowers the shared health on the HUD (after an enemy body
+    // An enemy knocks Bart back and lowers the shared health on the HUD (after an enemy body
     // that deals no damage); at 0 the curtain falls and the end menu tells Bart's ending (2); a
     // later GAME_CLEAR changes nothing.
     [Fact]
@@ -85,7 +85,7 @@ public class HealthTests
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J20: a building hit until 0 HP falls and is destroyed; enemies at the base until its HP is
+    // A building hit until 0 HP falls and is destroyed; enemies at the base until its HP is
     // gone end the game with 1; GAME_CLEAR ends it with 0 and no game-over sound.
     [Fact]
     public void BuildingsFallAndBaseLossOrClearEndsGame()

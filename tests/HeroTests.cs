@@ -31,7 +31,7 @@ public class HeroTests
         Level.GM.TranslateMessage(new GameMessage { mType = e_messageTypes.LEVEL_HEROINFO, data = info });
     }
 
-    // J12: S_Level0 makes Bart player 1, followed by the camera, and adds 20 to each resource;
+    // S_Level0 makes Bart player 1, followed by the camera, and adds 20 to each resource;
     // S_Level1 at a save point places the heroes, raises the Aegis and starts that wave's countdown.
     [Fact]
     public void LevelStartAssignsHeroAndSetsUpSavePoint()
@@ -71,7 +71,7 @@ public class HeroTests
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J13: the stick sets Bart's velocity and facing; Clu, following him, walks after him and stops
+    // The stick sets Bart's velocity and facing; Clu, following him, walks after him and stops
     // near; A jumps Bart up into the Penetrate layer only while he is grounded.
     [Fact]
     public void StickRunsAJumpsAndTheOtherHeroFollows()
@@ -106,8 +106,8 @@ public class HeroTests
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J14: RB gives player 1 the free Clu, with the camera and the stick. In a level with Clu alone
-    // the switch is refused and Clu still runs; with SK's slot free, RB gives SK (GAPS 6).
+    // RB gives player 1 the free Clu, with the camera and the stick. In a level with Clu alone
+    // the switch is refused and Clu still runs; with SK's slot free, RB gives SK.
     [Fact]
     public void BumperSwitchesToTheFreeHeroOrIsRefused()
     {
@@ -144,7 +144,7 @@ public class HeroTests
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J15: Bart's X, then the Attack event, swings the hammer for 0.4 s; Clu's X aims, FinishAim
+    // Bart's X, then the Attack event, swings the hammer for 0.4 s; Clu's X aims, FinishAim
     // readies and X fires a bullet pushed ahead; RT/LT swap his gun; SK's stick down in the air
     // drops his down-attack weapon below him, and the ground ends it.
     [Fact]
@@ -215,7 +215,7 @@ public class HeroTests
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J29: SwitchSkin gives Clu the second controller registered in Resources, then the first again.
+    // SwitchSkin gives Clu the second controller registered in Resources, then the first again.
     [Fact]
     public void SwitchSkinSwapsCluController()
     {

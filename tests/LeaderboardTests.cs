@@ -21,7 +21,7 @@ public class LeaderboardTests
 
     static ScoreServer FullBoard() { return Server("Ann", -95, "Bob", -300, "Cid", -61, "Dee", -600, "Eve", -125, "Fay", -3000); }
 
-    // J5: the leaderboard menu shows the best five names and times (mm:ss), best first; B goes back.
+    // The leaderboard menu shows the best five names and times (mm:ss), best first; B goes back.
     [Fact]
     public void LeaderboardShowsTheBestFive()
     {
@@ -38,7 +38,7 @@ public class LeaderboardTests
         }
     }
 
-    // J9: after the curtain the end menu opens with the ending's title; continue reloads the level;
+    // After the curtain the end menu opens with the ending's title; continue reloads the level;
     // a clear with no hit shows full health, and any time on Insame beats a board short of five.
     [Fact]
     public void EndMenuShowsTheEndingAndContinues()
@@ -70,7 +70,7 @@ public class LeaderboardTests
         }
     }
 
-    // J10: A types the lit letter, B deletes one, the grid moves by rows and wraps; submit stores the
+    // A types the lit letter, B deletes one, the grid moves by rows and wraps; submit stores the
     // name and time on the server and restarts at scene 0.
     [Fact]
     public void NameEntrySubmitsTheTime()

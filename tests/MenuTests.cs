@@ -7,7 +7,7 @@ public class MenuTests
 {
     static string[] Down(int n, params string[] then) { return Enumerable.Repeat("down", n).Concat(then).ToArray(); }
 
-    // J2: one pad through S_InputManager: one cursor step per stick push; a held stick doesn't repeat.
+    // One pad through S_InputManager: one cursor step per stick push; a held stick doesn't repeat.
     [Fact]
     public void OneCursorStepPerStickPush()
     {
@@ -21,7 +21,7 @@ public class MenuTests
         Assert.Equal(3, Game.Lit("StartMenu"));
     }
 
-    // J3: the cursor wraps; each choice opens its menu; continue needs a save point; the arrow code
+    // The cursor wraps; each choice opens its menu; continue needs a save point; the arrow code
     // unlocks Insame.
     [Fact]
     public void StartMenuWrapsAndOpensEachChoice()
@@ -52,7 +52,7 @@ public class MenuTests
         Assert.Equal(e_gameStatus.IN_GAME, gm.currentGameStatus);
     }
 
-    // J4: Easy, Normal and Insame set −2, 0 and 1, go in game at level 1 and load it; B goes back.
+    // Easy, Normal and Insame set −2, 0 and 1, go in game at level 1 and load it; B goes back.
     [Fact]
     public void DifficultySelectStartsLevelOne()
     {
@@ -74,7 +74,7 @@ public class MenuTests
         Assert.True(Game.Shown("StartMenu"));
     }
 
-    // J6: the credits show; A or B goes back.
+    // The credits show; A or B goes back.
     [Fact]
     public void CreditsShowAndGoBack()
     {
@@ -87,7 +87,7 @@ public class MenuTests
         Assert.True(Game.Shown("StartMenu"));
     }
 
-    // J7: yes quits from the start menu and restarts (scene 0, intro again) from pause and end;
+    // Yes quits from the start menu and restarts (scene 0, intro again) from pause and end;
     // no and B go back to the menu the confirm came from.
     [Fact]
     public void ConfirmQuitsOrRestarts()

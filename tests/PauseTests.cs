@@ -27,7 +27,7 @@ public class PauseTests
 
     static Vector3 Page(int i) { return GameObject.Find("TutorialGroup/Tutor" + i).transform.localPosition; }
 
-    // J8: Start pauses and opens the pause menu; resume, restart, tutorial pages (no wrap), and skip:
+    // Start pauses and opens the pause menu; resume, restart, tutorial pages (no wrap), and skip:
     // the tutorial the first time (save point, level reloads), the player phase after.
     [Fact]
     public void PauseMenuResumesRestartsShowsTutorialAndSkips()

@@ -3,7 +3,7 @@ using Xunit;
 
 public class StartUpTests
 {
-    // J1: the manager wakes and persists, the menu music fades in, and the start menu opens after
+    // The manager wakes and persists, the menu music fades in, and the start menu opens after
     // the 7 s intro; input before that is ignored.
     [Fact]
     public void MenuMusicFadesInAndStartMenuOpensAfterIntro()

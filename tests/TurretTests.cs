@@ -49,7 +49,7 @@ public class TurretTests
         return go;
     }
 
-    // J24: armed turrets fire their bursts only in battle, each shot with its angle's velocity,
+    // Armed turrets fire their bursts only in battle, each shot with its angle's velocity,
     // a flipped one the other way; an explosive trap blows and hurts an enemy that touches it; a
     // slow trap arms when built and slows an enemy that walks in; Bart drives the aim turret, and
     // takes the rail turret with a tap (pressed and released in one frame) that fires at once,
@@ -168,7 +168,7 @@ public class TurretTests
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J25: the Aegis rises to a save point's stage and a step at a time (animator, camera, dust,
+    // The Aegis rises to a save point's stage and a step at a time (animator, camera, dust,
     // eyes at the stage's height, each eye keeping its own height while hidden); its trigger asks
     // for X and starts the next dialog; a base alarm shows its danger sign when enemies are on the
     // side of the base the camera isn't.

@@ -4,7 +4,7 @@ using Xunit;
 
 public class WaveTests
 {
-    // J21: the build countdown runs mm:ss; at 0 "Wave 1" shows and its enemies spawn at their
+    // The build countdown runs mm:ss; at 0 "Wave 1" shows and its enemies spawn at their
     // points after their delays, counted on their side; when all are dead the countdown runs
     // again; StopCountDown stops it and SkipPlayerPhase starts the next battle at once.
     [Fact]

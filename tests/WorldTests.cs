@@ -34,7 +34,7 @@ public class WorldTests
         return e;
     }
 
-    // J26: Bart takes the hovercraft with X and the stick moves it, X gives it back; X at the
+    // Bart takes the hovercraft with X and the stick moves it, X gives it back; X at the
     // elevator trigger makes him swing, and after the delay each listed elevator goes to its next
     // point and stops there, a fast one too.
     [Fact]
@@ -88,7 +88,7 @@ public class WorldTests
         Assert.Equal(0, Scene.Errors(log));
     }
 
-    // J26: S_MovingObject turns at each point and loops, or without isRotate runs back to its
+    // S_MovingObject turns at each point and loops, or without isRotate runs back to its
     // first point; S_PointTravel runs down, left and back up to the origin at 2 units/s; a
     // horizontal S_MovingCloud drifts to its next point, then starts again from the first,
     // keeping its own height.
@@ -135,7 +135,7 @@ public class WorldTests
         Assert.Equal(-8.4f, travel.position.y, 0.2f);
     }
 
-    // J28: PlayMusic and S_MusicManager.CrossFade put the new track on the idle source and fade it
+    // PlayMusic and S_MusicManager.CrossFade put the new track on the idle source and fade it
     // in while the playing one fades out and then stops.
     [Fact]
     public void MusicCrossFadesBetweenTheTwoSources()
@@ -166,7 +166,7 @@ public class WorldTests
         Assert.True(as1.isPlaying);
     }
 
-    // J28: S_FadeIn holds its start colour, then lerps to the end colour; S_GUIFlash pulses its
+    // S_FadeIn holds its start colour, then lerps to the end colour; S_GUIFlash pulses its
     // alpha while flashing and rests when stopped; S_DynamicLight swings the spot angle between
     // its bounds; the render setters give the sorting layer and order at Start.
     [Fact]
@@ -225,7 +225,7 @@ public class WorldTests
         Assert.True(title.renderer.material.color.g > 0.99f);
     }
 
-    // J30: SampleInfo draws its two labels and the link button; a click opens the URL.
+    // SampleInfo draws its two labels and the link button; a click opens the URL.
     [Fact]
     public void SampleInfoDrawsLabelsAndOpensLink()
     {
