@@ -25,7 +25,7 @@ public class S_DestructableEntity : S_Destructable {
 	public Color damageColor;							// 受到傷害顏色
 	
 	protected bool isUnderEffectDamage;					// 正在遭受效果傷害
-	protected s_AttackType getAttackType;				// 受到光屬為zero, 1為冰, 2為火, 3為水
+	protected s_AttackType receivedAttackType;			// 受到光屬為zero, 1為冰, 2為火, 3為水
 	protected float effectTimer;						// 效果計時器
 	protected float subeffectTimer;						// 次級效果計時器
 	protected bool flashDamageColor = true;			// 是否閃爍顏色
@@ -40,7 +40,7 @@ public class S_DestructableEntity : S_Destructable {
 		
 		curHP = maxHP;
 
-		entitySprite = (SpriteRenderer)GetComponent<SpriteRenderer>();
+		entitySprite = GetComponent<SpriteRenderer>();
 	}
 	
 	protected override void Update() {

@@ -130,11 +130,11 @@ public class S_EnemyDestructable : S_DestructableEntity {
 		this.effectTimer += Time.deltaTime;
 		this.subeffectTimer += Time.deltaTime;
 		// When the effect expires, ice restores the base speed and animation rate.
-		if(this.effectTimer >= getAttackType.effectDuration){
+		if(this.effectTimer >= receivedAttackType.effectDuration){
 			effectTimer = 0f;
 			subeffectTimer = 0f;
 			isUnderEffectDamage = false;
-			switch(this.getAttackType.attacktype){
+			switch(this.receivedAttackType.attacktype){
 			case e_attackTypes.ICE:
 				ChangeColor(Color.white);
 				this.currentEnemy.ResetSpeed();
@@ -147,15 +147,15 @@ public class S_EnemyDestructable : S_DestructableEntity {
 	}
 	protected override void CheckAttackType(s_AttackType aType){
 		isUnderEffectDamage = true;
-		getAttackType = aType;
+		receivedAttackType = aType;
 		float prop = UnityEngine.Random.Range(0.0f,1.0f);
-		switch(getAttackType.attacktype){
+		switch(receivedAttackType.attacktype){
 		case e_attackTypes.ICE:
-			currentEnemy.SetSpeedByRate(getAttackType.effectRate);
-			ChangeColor(getAttackType.effectColor);
+			currentEnemy.SetSpeedByRate(receivedAttackType.effectRate);
+			ChangeColor(receivedAttackType.effectColor);
 			// A freeze on top of the ice slow sets speed to 0, and speedH stays 0 until
 			// ResetSpeed.
-			if(prop <= getAttackType.subeffectRate){
+			if(prop <= receivedAttackType.subeffectRate){
 				this.currentEnemy.SetSpeedByRate(0f);
 				this.transform.GetComponent<Animator>().speed = 0f;
 			}
