@@ -32,7 +32,7 @@ public class S_Enemy : S_GameEntity {
 
 	protected virtual void Awake(){
 		m_enemyLevelM = S_EnemyLevelManager.S;
-		anim = GetComponent<Animator>() as Animator;
+		anim = GetComponent<Animator>();
 		// Captured once here. ResetSpeed restores this value, so anything that slows or scales
 		// speedH must not change originSpeed.
 		this.originSpeed = this.speedH;

@@ -6,7 +6,7 @@ public class S_GUIFlash : MonoBehaviour {
 	private bool doFlash;
 
 	void Start () {
-		guiSprite = (SpriteRenderer)GetComponent<SpriteRenderer>();
+		guiSprite = GetComponent<SpriteRenderer>();
 	}
 
 	void Update () {

@@ -64,7 +64,7 @@ public class S_MenuEnd : S_Menu {
     {
         GameObject m_EndTitle = m_menu.transform.FindChild("Title").gameObject;
         // End number 0 means a win; 1 to 3 mean a loss, naming what failed.
-        switch ((int)m_gameM.GetEndNum())
+        switch (m_gameM.GetEndNum())
         {
             case 0:
                 if (m_gameM.GetisInsameModeUnlock())
