@@ -51,8 +51,7 @@ public class S_AegisTrigger : S_TriggeredObject {
 		// dropped.
 		while (m_messageQueue.Count > 0){
 			GameMessage receivedMessage = m_messageQueue.Dequeue();
-			e_messageTypes msgType = receivedMessage.mType;
-			switch (msgType){
+			switch (receivedMessage.mType){
 			case e_messageTypes.INPUT_X_DOWN:
 				DoTrigger();
 				break;

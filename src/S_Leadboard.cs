@@ -65,9 +65,7 @@ public class S_Leadboard : MonoBehaviour {
 
 					// Each child of scores is read as one player: username is an attribute of the
 					// node and score is on its first child.
-					XmlNode playerUserName = playerNode;
-
-					scoreData.name = playerUserName.Attributes["username"].Value;
+					scoreData.name = playerNode.Attributes["username"].Value;
 					
 					XmlNode playerScore = playerNode.FirstChild;
 					

@@ -65,7 +65,6 @@ public class S_MenuPause : S_Menu {
 			// loading the game level.
 			if(m_gameM.levelSavePoint == 0){//tutorial
 				m_gameM.levelSavePoint = 1;
-				int[] tmp = {1,0};
 				m_gameM.currentGameStatus = e_gameStatus.IN_GAME;
 				Application.LoadLevel(m_gameM.gameLevel);
 				m_gameM.ResetData();
