@@ -40,7 +40,7 @@ public class S_Chest : S_TriggeredObject {
 		anim = transform.GetComponent<Animator>();
 		chestRender[0] = gameObject.GetComponent<SpriteRenderer>();
 		startColor[0] = chestRender[0].color;
-		endColor = new Color(0,0,0,0);
+		endColor = Color.clear;
 		instruction = GameObject.Find("InstructChest").transform;
 	}
 	

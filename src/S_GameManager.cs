@@ -905,7 +905,7 @@ public class S_GameManager : MonoBehaviour
         // the total from dropping below zero.
         resourceAmount[(int) r] += num;
 
-        if ((int)r == 0)
+        if (r == e_resourceTypes.RESOURCE_DEFENSE)
         {
             GUIDefenseResource.GetComponent<TextMesh>().text = "" + resourceAmount[(int)r];
             m_metric.manaLeft = resourceAmount[(int)r];
@@ -952,7 +952,7 @@ public class S_GameManager : MonoBehaviour
      */
     private IEnumerator NoResourceAlert(e_resourceTypes recourceType)
     {
-        if ((int)recourceType == 0)
+        if (recourceType == e_resourceTypes.RESOURCE_DEFENSE)
         {
             GUIDefenseResource.GetComponentInChildren<TextMesh>().renderer.material.color = Color.red;
         }
