@@ -148,24 +148,24 @@ public class S_HeroBart : S_HERO
 
     public void Attack()
     {
-        GameObject a;
+        GameObject clone;
 
         if (facingRight) {
 
-            a = (GameObject)Instantiate(Projectile_Bart, transform.position, Quaternion.identity);
+            clone = (GameObject)Instantiate(Projectile_Bart, transform.position, Quaternion.identity);
             
-            a.GetComponent<Animation>().Play("Bart_MeleeRight");
+            clone.GetComponent<Animation>().Play("Bart_MeleeRight");
         }
         else {
 
-            a = (GameObject)Instantiate(Projectile_Bart, transform.position, Quaternion.identity);
-            a.GetComponent<Animation>().Play("Bart_MeleeLeft");
+            clone = (GameObject)Instantiate(Projectile_Bart, transform.position, Quaternion.identity);
+            clone.GetComponent<Animation>().Play("Bart_MeleeLeft");
         }
 
         // The swing object and the attack lock both last 0.4 s. If these two delays differ, the
         // hitbox outlives the lock, or the lock outlives the hitbox.
         Invoke("FinishAttack", 0.4f);
-        Destroy(a, 0.4f);
+        Destroy(clone, 0.4f);
     }
 
     public void PlayeHammerSound()
@@ -285,14 +285,14 @@ public class S_HeroBart : S_HERO
             if (destructItme != null) {
 
                 // Retrun Resource
-                S_DestructableEntity a = destructItme.GetComponent<S_DestructableEntity>();
+                S_DestructableEntity entity = destructItme.GetComponent<S_DestructableEntity>();
 
                 // The refund is exactly 1 of one resource type. Defense is checked first, so an
                 // entity with both percentages above 0 refunds only defense.
-                if (a.r_defensePercentage > 0) {
+                if (entity.r_defensePercentage > 0) {
                     m_gameM.SetResourceAmount(e_resourceTypes.RESOURCE_DEFENSE, 1);
                 }
-                else if (a.r_offensePercentage > 0) {
+                else if (entity.r_offensePercentage > 0) {
                     m_gameM.SetResourceAmount(e_resourceTypes.RESOURCE_OFFENSE, 1);
                 }
 
@@ -369,12 +369,12 @@ public class S_HeroBart : S_HERO
         if (destructItme != null) {
 
             // Retrun Resource
-            S_DestructableEntity a = destructItme.GetComponent<S_DestructableEntity>();
+            S_DestructableEntity entity = destructItme.GetComponent<S_DestructableEntity>();
 
-            if (a.r_defensePercentage > 0) {
+            if (entity.r_defensePercentage > 0) {
                 m_gameM.SetResourceAmount(e_resourceTypes.RESOURCE_DEFENSE, 1);
             }
-            else if (a.r_offensePercentage > 0) {
+            else if (entity.r_offensePercentage > 0) {
                 m_gameM.SetResourceAmount(e_resourceTypes.RESOURCE_OFFENSE, 1);
             }
 
@@ -394,15 +394,15 @@ public class S_HeroBart : S_HERO
 
     private void SubMenuAction()
     {
-        GameMessage a = new GameMessage();
+        GameMessage message = new GameMessage();
 
         // The menu entry's itemNum selects the action: 1 flip, 2 use, 3 set (does nothing), 4
         // repair/upgrade list, 5 destruct.
         switch (m_tmpSecondMenuList[selectedItemNum].itemNum) {
 
             case 1: // Flip
-                a.mType = e_messageTypes.BUILDING_FLIP;
-                m_triggerObject.TranslateMessage(a);
+                message.mType = e_messageTypes.BUILDING_FLIP;
+                m_triggerObject.TranslateMessage(message);
 
                 CloseItemMenu();
                 heroStatus = e_playerStatus.MOVING;
@@ -410,8 +410,8 @@ public class S_HeroBart : S_HERO
                 break;
 
             case 2: // Use
-                a.mType = e_messageTypes.BUILDING_USE;
-                m_triggerObject.TranslateMessage(a);
+                message.mType = e_messageTypes.BUILDING_USE;
+                m_triggerObject.TranslateMessage(message);
 
                 CloseItemMenu();
                 break;
@@ -426,16 +426,16 @@ public class S_HeroBart : S_HERO
 
                 // The menu is rebuilt from the unlocked buildings of the trigger object's layer.
                 // itemAmount and the selection restart to match the new list.
-                List<s_buildingNode> m_buildingList = m_heroBuildingData.getBartBuildingData(m_triggerObject.GetBuildingDetail().buildingLayer);
-                int buildingCount = m_buildingList.Count;
+                List<s_buildingNode> buildingList = m_heroBuildingData.getBartBuildingData(m_triggerObject.GetBuildingDetail().buildingLayer);
+                int buildingCount = buildingList.Count;
 
                 m_tmpSecondMenuList.Clear();
 
                 for (int j = 0; j < buildingCount; j++) {
 
-                    if (m_buildingList[j].isUnlocked) {
+                    if (buildingList[j].isUnlocked) {
                                     
-                        m_tmpSecondMenuList.Add(m_buildingList[j].buildingMenu);
+                        m_tmpSecondMenuList.Add(buildingList[j].buildingMenu);
                     }
                 }
 
@@ -509,11 +509,11 @@ public class S_HeroBart : S_HERO
         // The whole queue is drained every frame. While the hero is inactive, messages are
         // dequeued and thrown away, not kept for later.
         while(m_messageQueue.Count > 0) {
-            GameMessage a = m_messageQueue.Dequeue();
+            GameMessage message = m_messageQueue.Dequeue();
 
             if (isActive) {
 
-                switch (a.mType) {
+                switch (message.mType) {
 
                     case e_messageTypes.INPUT_AXIS:
                         // Any stick input cancels auto mode, and also any auto-repair under way,
@@ -531,20 +531,20 @@ public class S_HeroBart : S_HERO
 
                         if (heroStatus == e_playerStatus.MOVING) {
 
-                            CheckMovement(((GameInputMessage)a).analog.x);
+                            CheckMovement(((GameInputMessage)message).analog.x);
 
                         }
                         else if (heroStatus == e_playerStatus.ITEM_MENU) {
 
-                            ItemMenuMove(((GameInputMessage)a).analog);
+                            ItemMenuMove(((GameInputMessage)message).analog);
                         }
                         else if (heroStatus == e_playerStatus.ITEM_MOVE) {
 
-                            ItemMove(((GameInputMessage)a).analog);
+                            ItemMove(((GameInputMessage)message).analog);
                         }
                         else if (heroStatus == e_playerStatus.ITEM_CONTROL) {
 
-                            m_triggerObject.TranslateMessage(a);
+                            m_triggerObject.TranslateMessage(message);
                         }
 
                         break;
@@ -557,8 +557,8 @@ public class S_HeroBart : S_HERO
                             // it, the break leaves the switch, so no attack happens as well.
                             if (heroStatus == e_playerStatus.MOVING || heroStatus == e_playerStatus.ITEM_CONTROL) {
 
-                                a.sender = this;
-                                m_triggerObject.TranslateMessage(a);
+                                message.sender = this;
+                                m_triggerObject.TranslateMessage(message);
 
                                 break;
                             }
@@ -575,8 +575,8 @@ public class S_HeroBart : S_HERO
 
                         if (m_triggerObject != null && heroStatus != e_playerStatus.ITEM_MENU) {
 
-                            a.sender = this;
-                            m_triggerObject.TranslateMessage(a);
+                            message.sender = this;
+                            m_triggerObject.TranslateMessage(message);
                         }
 
                         break;
@@ -584,8 +584,8 @@ public class S_HeroBart : S_HERO
                     case e_messageTypes.INPUT_X_UP:
                         if (m_triggerObject != null && heroStatus != e_playerStatus.ITEM_MENU) {
                         
-                            a.sender = this;
-                            m_triggerObject.TranslateMessage(a);
+                            message.sender = this;
+                            m_triggerObject.TranslateMessage(message);
                         }
                     
                         break;
@@ -630,8 +630,8 @@ public class S_HeroBart : S_HERO
 
                         if (m_triggerObject != null && heroStatus != e_playerStatus.ITEM_MENU) {
 
-                            a.sender = this;
-                            m_triggerObject.TranslateMessage(a);
+                            message.sender = this;
+                            m_triggerObject.TranslateMessage(message);
                         }
 
                         if (heroStatus == e_playerStatus.MOVING) {
@@ -731,8 +731,8 @@ public class S_HeroBart : S_HERO
 
                         // Knockback and direct damage both cancel building and attack animations,
                         // so the hero is not left locked in a swing.
-                        if (((s_Impact)a.data).damageType == e_damageEffectTypes.DAMAGE_KNOCKBACK || ((s_Impact)a.data).damageType == e_damageEffectTypes.DAMAGE_DIRECT) {
-                            GetKnockBack(((s_Impact)a.data).force);
+                        if (((s_Impact)message.data).damageType == e_damageEffectTypes.DAMAGE_KNOCKBACK || ((s_Impact)message.data).damageType == e_damageEffectTypes.DAMAGE_DIRECT) {
+                            GetKnockBack(((s_Impact)message.data).force);
                             PlayAnimation("Build", false);
                             isAttack = false;
                         }
@@ -744,7 +744,7 @@ public class S_HeroBart : S_HERO
                         break;
 
                     default:
-                        Debug.Log(a.mType);
+                        Debug.Log(message.mType);
                         break;
                 }
             }

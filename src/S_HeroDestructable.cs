@@ -41,18 +41,18 @@ public class S_HeroDestructable : S_DestructableEntity
 			ShowHurtAlert();
 			Invoke("ResetVars",0.2f);
 
-			S_Destructable isDestructable = obj.GetComponent<S_Destructable>();
+			S_Destructable attacker = obj.GetComponent<S_Destructable>();
 			// Sound and alert have already played even if the enemy has no S_Destructable.
-			if(isDestructable==null)
+			if(attacker==null)
 				return;
 
-			dmgTaken=CalculateDMG(isDestructable);
+			dmgTaken=CalculateDMG(attacker);
 			
 			TakeDamage(dmgTaken);
 			
 			//send message to hero
 			impactDate.damage=dmgTaken;
-			impactDate.damageType=isDestructable.getDamageEffect();
+			impactDate.damageType=attacker.getDamageEffect();
 
 			// Knockback pushes 10 units away from the enemy; a tie in x pushes left.
 			if(coll.transform.position.x>=transform.position.x)

@@ -279,29 +279,29 @@ public class S_HerosBuildingData : MonoBehaviour
     }
 
     //取得角色相對應位置的建築結構所有資料
-    public List<s_buildingNode> getBartBuildingData(int[] getRootData)
+    public List<s_buildingNode> getBartBuildingData(int[] path)
     {
         // Each path entry picks a child index at one level. An empty path returns the top-level
         // categories, and an index out of range throws.
         s_buildingNode root = bartBuildingDataRoot;
-        for (int i = 0; i < getRootData.Length; i++)
+        for (int i = 0; i < path.Length; i++)
         {
-            root = root.nextLayerBuilding[getRootData[i]];
+            root = root.nextLayerBuilding[path[i]];
         }
         return root.nextLayerBuilding;
     }
 
-    public List<s_buildingNode> getCluBuildingData(int[] getRootData)
+    public List<s_buildingNode> getCluBuildingData(int[] path)
     {
         s_buildingNode root = cluBuildingDataRoot;
-        for (int i = 0; i < getRootData.Length; i++)
+        for (int i = 0; i < path.Length; i++)
         {
-            root = root.nextLayerBuilding[getRootData[i]];
+            root = root.nextLayerBuilding[path[i]];
         }
         return root.nextLayerBuilding;
     }
 
-    public void UnlockNode(e_heroTypes hero,int[] getRootData)
+    public void UnlockNode(e_heroTypes hero,int[] path)
     {
         // Marks every node along the path as unlocked, not only the last one, and writes each into
         // the saved array. A hero other than BART or CLU walks a fresh empty node and throws on
@@ -316,12 +316,12 @@ public class S_HerosBuildingData : MonoBehaviour
         {
             root = cluBuildingDataRoot;
         }
-        for (int i = 0; i < getRootData.Length; i++)
+        for (int i = 0; i < path.Length; i++)
         {
-            root.nextLayerBuilding[getRootData[i]].isUnlocked = true;
+            root.nextLayerBuilding[path[i]].isUnlocked = true;
             // num carries on from the previous level, so it becomes the 1-based pre-order position
             // of the node just unlocked. Hence the num - 1 when it is stored.
-            num = countArrayNum(root, getRootData[i], num);
+            num = countArrayNum(root, path[i], num);
             if (hero == e_heroTypes.BART)
             {
                 m_game.bartBuildingData[num - 1] = 1;
@@ -330,11 +330,11 @@ public class S_HerosBuildingData : MonoBehaviour
             {
                 m_game.cluBuildingData[num - 1] = 1;
             }
-            root = root.nextLayerBuilding[getRootData[i]];
+            root = root.nextLayerBuilding[path[i]];
         }
     }
 
-    public void LockNode(int[] getRootData)
+    public void LockNode(int[] path)
     {
 
     }
@@ -369,7 +369,7 @@ public class S_HerosBuildingData : MonoBehaviour
     /// Returns the unlock flag of the node at the end of the path. It does not check whether the
     /// ancestors along the path are unlocked.
     /// </summary>
-    public bool CheckAbility(e_heroTypes hero,int[] getRootData)
+    public bool CheckAbility(e_heroTypes hero,int[] path)
     {
         s_buildingNode root = new s_buildingNode();
         if (hero == e_heroTypes.BART)
@@ -380,9 +380,9 @@ public class S_HerosBuildingData : MonoBehaviour
         {
             root = cluBuildingDataRoot;
         }
-        for (int i = 0; i < getRootData.Length; i++)
+        for (int i = 0; i < path.Length; i++)
         {
-            root = root.nextLayerBuilding[getRootData[i]];
+            root = root.nextLayerBuilding[path[i]];
         }
 
         return root.isUnlocked;
