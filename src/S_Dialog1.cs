@@ -184,7 +184,7 @@ public class S_Dialog1 : S_Dialog {
 		dialog.dialogText="A red horned beetle?\nUgh, just my luck.";
 		dialog.hero=e_heroTypes.CLU;
 		dialog.actionNum=1;
-		// facingDirection stays 1 for every later entry until 194 sets it back to 0.
+		// facingDirection stays 1 for every later entry until Clu's next line sets it back to 0.
 		dialog.facingDirection=1;
 		dialogList.Add(dialog);
 
@@ -197,8 +197,8 @@ public class S_Dialog1 : S_Dialog {
 
 		//trigger3---------------
 		dialog.dialogText="";
-		// From here on, until 345, entries with no hero show as INSTRUCT_TEXT because dialogType
-		// is not reset; hero lines show in their hero's box whatever the type.
+		// From here on, until the Tutor6 entry, entries with no hero show as INSTRUCT_TEXT because
+		// dialogType is not reset; hero lines show in their hero's box whatever the type.
 		dialog.dialogType=e_dialogTypes.INSTRUCT_TEXT;
 		dialog.hero=e_heroTypes.NONE;
 		dialog.data=null;
@@ -301,7 +301,7 @@ public class S_Dialog1 : S_Dialog {
 		dialog.dialogText="";
 		dialog.hero=e_heroTypes.NONE;
 		dialog.actionNum=1;
-		// data stays set to Tutor5 for the entries after it, until 319 replaces it.
+		// data stays set to Tutor5 for the entries after it, until the Tutor6 entry replaces it.
 		dialog.data=GameObject.Find("Tutor5");
 		dialogList.Add(dialog);
 
