@@ -60,17 +60,17 @@ public class S_CatacombEnemy1_Attack: S_GroundEnemy {
 
 	protected override void HandleUpdateMessage(){
 		while(m_messageQueue.Count>0){
-			GameMessage m_message=m_messageQueue.Dequeue();
-			switch(m_message.mType){
+			GameMessage message=m_messageQueue.Dequeue();
+			switch(message.mType){
 			case e_messageTypes.ENEMY_TARGETIN:
 				// The check keeps each collider in the list once, so one TARGETOUT removal is
 				// enough for StopAttack to see an empty list.
-				if(!(targets.Contains((Collider2D)m_message.data)))
-					targets.Add((Collider2D)m_message.data);
+				if(!(targets.Contains((Collider2D)message.data)))
+					targets.Add((Collider2D)message.data);
 				Attack();
 				break;
 			case e_messageTypes.ENEMY_TARGETOUT:
-				targets.Remove((Collider2D)m_message.data);
+				targets.Remove((Collider2D)message.data);
 				if(targets.Count==0){
 					StopAttack();
 				}

@@ -234,21 +234,21 @@ public class S_EnemyLevel : MonoBehaviour
 //		~the level instead of the enemy node~
     public virtual void GenerateWave(int waveNum)
 	{
-		float[,] x = (float[,])m_waveList[waveNum];
+		float[,] waveData = (float[,])m_waveList[waveNum];
 		// Rows = Length / 3. For example, a 4×3 array has Length 12, so 4 enemies are spawned. The
 		// call after the last spawn marks the wave as complete.
-		if (spawnCounter < x.Length / 3)
+		if (spawnCounter < waveData.Length / 3)
 		{
 			// Enemy types in the wave data start at 1, so 1 is subtracted to index enemies.
-			m_enemy = (GameObject)Instantiate(enemies[((int)x[spawnCounter, 0]) - 1], enemySpawnPoint[(int)x[spawnCounter, 1]].position, Quaternion.identity);
+			m_enemy = (GameObject)Instantiate(enemies[((int)waveData[spawnCounter, 0]) - 1], enemySpawnPoint[(int)waveData[spawnCounter, 1]].position, Quaternion.identity);
 			
 			AddEnemy();
 	        isSpawn = false;
 			spawnTime		= Time.time;
-	        spawnDuration	= x[spawnCounter, 2];
+	        spawnDuration	= waveData[spawnCounter, 2];
 			spawnCounter++;
 		}
-		else if (spawnCounter == x.Length / 3)
+		else if (spawnCounter == waveData.Length / 3)
 		{
 			isGenerateAllEnemy = true;
 	        spawnCounter = 0;

@@ -26,10 +26,10 @@ public class S_Enemy_BossBlob : S_Enemy {
 	/// </summary>
 	protected override void Start () {
 		base.Start ();
-		Transform attackSpiders = GameObject.Find("BossAttackPoint").transform;
+		Transform attackPointParent = GameObject.Find("BossAttackPoint").transform;
 		this.attackPointAmount = this.attackPoints.Length;
 		for(int i = 0; i < this.attackPointAmount; i++){
-			this.attackPoints[i] = attackSpiders.transform.Find("BossAttackPoint" + i);
+			this.attackPoints[i] = attackPointParent.transform.Find("BossAttackPoint" + i);
 		}
 
 		this.small_Blob = Resources.Load("R_Enemies/Enemy3_Attack") as GameObject;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class S_GUIFlash : MonoBehaviour {
 	private SpriteRenderer guiSprite;
-	private bool fadeIn;
+	private bool fadeOut;
 	private bool doFlash;
 
 	void Start () {
@@ -11,11 +11,11 @@ public class S_GUIFlash : MonoBehaviour {
 
 	void Update () {
 		if (doFlash) {
-			if (fadeIn) {
+			if (fadeOut) {
 				// Alpha moves by 0.05 per frame, so the flash speed depends on frame rate, and it
 				// reverses at 0.1 and at 1.
 				if (guiSprite.color.a <= 0.1f) {
-					fadeIn = false;
+					fadeOut = false;
 					
 					return;
 				}
@@ -25,7 +25,7 @@ public class S_GUIFlash : MonoBehaviour {
 				guiSprite.color = new Color(guiSprite.color.r, guiSprite.color.g, guiSprite.color.b, guiSprite.color.a - 0.05f);
 			} else {
 				if (guiSprite.color.a >= 1f) {
-					fadeIn = true;
+					fadeOut = true;
 					
 					return;
 				}

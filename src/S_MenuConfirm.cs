@@ -73,8 +73,8 @@ public class S_MenuConfirm : S_Menu {
     {
         while (m_messageQueue.Count > 0)
         {
-            GameMessage m_message = m_messageQueue.Dequeue();
-            switch (m_message.mType)
+            GameMessage message = m_messageQueue.Dequeue();
+            switch (message.mType)
             {
                 case e_messageTypes.AXIS_UP:
                     // AXIS_UP steps forward and wraps from the last button back to 1.

@@ -37,8 +37,8 @@ public class S_MenuCredit : S_Menu {
     {
         while (m_messageQueue.Count > 0)
         {
-            GameMessage m_message = m_messageQueue.Dequeue();
-            switch (m_message.mType)
+            GameMessage message = m_messageQueue.Dequeue();
+            switch (message.mType)
             {
                 case e_messageTypes.INPUT_A_DOWN:
                     CheckMenuConfirm();

@@ -62,31 +62,31 @@ public class S_MenuEnd : S_Menu {
 
     public void ResetEndTittle()
     {
-        GameObject m_EndTitle = m_menu.transform.FindChild("Title").gameObject;
+        GameObject endTitle = m_menu.transform.FindChild("Title").gameObject;
         // End number 0 means a win; 1 to 3 mean a loss, naming what failed.
         switch (m_gameM.GetEndNum())
         {
             case 0:
                 if (m_gameM.GetisInsameModeUnlock())
                 {
-                    string tmpName = String.Empty;
+                    string difficultyName = String.Empty;
                     switch(m_gameM.gameDifficulty)
                     {
                         case -2:
-                        tmpName = "Easy";
+                        difficultyName = "Easy";
                         break;
                     case 0:
-                        tmpName = "Normal";
+                        difficultyName = "Normal";
                         break;
                     case 1:
-                        tmpName = "Insame";
+                        difficultyName = "Insame";
 			            // Finishing Insame unlocks a further mode.
 			            m_gameM.UnlockHodorMode();
                         break;
                     }
                     int time = m_gameM.GetTimeCounting();
                     string timeString = String.Format("{0:00}:{1:00}", time / 60, time % 60);
-                    m_EndTitle.GetComponentInChildren<TextMesh>().text = "Congratulation!!\n" + "you finish the " + tmpName + " Mode in " + timeString;
+                    endTitle.GetComponentInChildren<TextMesh>().text = "Congratulation!!\n" + "you finish the " + difficultyName + " Mode in " + timeString;
                     //Send Result Score to Leadboard
                     m_metric = m_gameM.GetMetric();
                     // Score is the time in seconds minus the mana and bloom left; for example, 300
@@ -106,21 +106,21 @@ public class S_MenuEnd : S_Menu {
                 }
                 else
                 {
-                    m_EndTitle.GetComponentInChildren<TextMesh>().text = "Support us on Kickstarter\nto get the extend level and Insame mode!!";
+                    endTitle.GetComponentInChildren<TextMesh>().text = "Support us on Kickstarter\nto get the extend level and Insame mode!!";
                 }
                 ShowMetrics();
                 Application.OpenURL("http://www.gamestudio.example/");
                 break;
             case 1:
-                m_EndTitle.GetComponentInChildren<TextMesh>().text = "Aegis was compromised...";
+                endTitle.GetComponentInChildren<TextMesh>().text = "Aegis was compromised...";
                 ShowGameTips();
                 break;
             case 2:
-                m_EndTitle.GetComponentInChildren<TextMesh>().text = "Bart was downed by enemies...";
+                endTitle.GetComponentInChildren<TextMesh>().text = "Bart was downed by enemies...";
                 ShowGameTips();
                 break;
             case 3:
-                m_EndTitle.GetComponentInChildren<TextMesh>().text = "Clu was downed by enemies...";
+                endTitle.GetComponentInChildren<TextMesh>().text = "Clu was downed by enemies...";
                 ShowGameTips();
                 break;
         }
@@ -128,42 +128,42 @@ public class S_MenuEnd : S_Menu {
 
     public void ShowGameTips()
     {
-        GameObject m_Tip = m_menu.transform.FindChild("Tip").gameObject;
+        GameObject tip = m_menu.transform.FindChild("Tip").gameObject;
         // The upper bound is exclusive, so tipNum must equal the number of tip cases.
         int tipNumber = UnityEngine.Random.Range(0, tipNum);
         switch(tipNumber){
             case 0:
-            m_Tip.GetComponentInChildren<TextMesh>().text = "Unlike Bart's buildings\nClu's traps cannot take damage from enemies and will last a lot longer.";
+            tip.GetComponentInChildren<TextMesh>().text = "Unlike Bart's buildings\nClu's traps cannot take damage from enemies and will last a lot longer.";
             break;
         case 1:
-            m_Tip.GetComponentInChildren<TextMesh>().text = "The Laser Turret may not have great range like the Auto Turret\nbut it does piercing damage and is great for attacking groups of enemies.";
+            tip.GetComponentInChildren<TextMesh>().text = "The Laser Turret may not have great range like the Auto Turret\nbut it does piercing damage and is great for attacking groups of enemies.";
             break;
         case 2:
-            m_Tip.GetComponentInChildren<TextMesh>().text = "The Explode Trap may be one time use but with its powerful area of effect damage\nit's great for taking out groups of enemies or saving Aegis at the last second.";
+            tip.GetComponentInChildren<TextMesh>().text = "The Explode Trap may be one time use but with its powerful area of effect damage\nit's great for taking out groups of enemies or saving Aegis at the last second.";
             break;
         case 3:
-            m_Tip.GetComponentInChildren<TextMesh>().text = "The Auto Turret has great range and decent damage but it's fragile.\nTry putting a Defense Block in front of it to prolong its utility.";
+            tip.GetComponentInChildren<TextMesh>().text = "The Auto Turret has great range and decent damage but it's fragile.\nTry putting a Defense Block in front of it to prolong its utility.";
             break;
         case 4:
-            m_Tip.GetComponentInChildren<TextMesh>().text = "The Slow Trap reduces the speed of enemies by 50%.\nTrying putting them near Offensive Turrets\nto greatly increase the number of attacks a turret can do to an enemy.";
+            tip.GetComponentInChildren<TextMesh>().text = "The Slow Trap reduces the speed of enemies by 50%.\nTrying putting them near Offensive Turrets\nto greatly increase the number of attacks a turret can do to an enemy.";
             break;
         case 5:
-            m_Tip.GetComponentInChildren<TextMesh>().text = "Stacking a Turret on top of a Defense Block will allow you to hit flying enemies.";
+            tip.GetComponentInChildren<TextMesh>().text = "Stacking a Turret on top of a Defense Block will allow you to hit flying enemies.";
             break;
         case 6:
-            m_Tip.GetComponentInChildren<TextMesh>().text = "The Spike Trap can be extremely effective when placed in front of a Defense Block\nenemies will be knocked repeatedly onto it for massive damage.";
+            tip.GetComponentInChildren<TextMesh>().text = "The Spike Trap can be extremely effective when placed in front of a Defense Block\nenemies will be knocked repeatedly onto it for massive damage.";
             break;
         case 7:
-            m_Tip.GetComponentInChildren<TextMesh>().text = "If you notice that a structure is about to be destroyed, Bart can recycle it\nand get back half the cost.";
+            tip.GetComponentInChildren<TextMesh>().text = "If you notice that a structure is about to be destroyed, Bart can recycle it\nand get back half the cost.";
             break;
         }
     }
 
     private void ShowMetrics()
     {
-        GameObject m_Tip = m_menu.transform.FindChild("Tip").gameObject;
+        GameObject tip = m_menu.transform.FindChild("Tip").gameObject;
         m_metric = m_gameM.GetMetric();
-        m_Tip.GetComponentInChildren<TextMesh>().text =
+        tip.GetComponentInChildren<TextMesh>().text =
             "Mana Collect:" + m_metric.manaCollect + "   Mana Spend:" + m_metric.manaSpend + "   Mana Left:" + m_metric.manaLeft + "\n"
             + "Bloom Collect:" + m_metric.bloomCollect + "   Bloom Spend:" + m_metric.bloomSpend + "   Bloom Left:" + m_metric.bloomLeft + "\n"
             + "Hero's left health:" + m_metric.heroHealth + "\n"
@@ -180,8 +180,8 @@ public class S_MenuEnd : S_Menu {
 
         while (m_messageQueue.Count > 0)
         {
-            GameMessage m_message = m_messageQueue.Dequeue();
-            switch (m_message.mType)
+            GameMessage message = m_messageQueue.Dequeue();
+            switch (message.mType)
             {
                 case e_messageTypes.AXIS_UP:
                     m_pauseChoose++;

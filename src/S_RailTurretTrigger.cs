@@ -51,8 +51,8 @@ public class S_RailTurretTrigger : S_TriggeredObject {
 		isStartCharge = false;
 		chargeLevel = 0f;
 
-		GameObject bulletPrefab = (GameObject)Instantiate(weaponbullet, bulletLocation, Quaternion.identity);
-		S_Projectile bulletProjectile = bulletPrefab.GetComponent<S_Projectile>();
+		GameObject bullet = (GameObject)Instantiate(weaponbullet, bulletLocation, Quaternion.identity);
+		S_Projectile bulletProjectile = bullet.GetComponent<S_Projectile>();
 		
 		// Damage is fixed at 100 whatever the charge level.
 		bulletProjectile.setBullet(100, 100, toward, 0f, bulletSpeed);
@@ -65,7 +65,7 @@ public class S_RailTurretTrigger : S_TriggeredObject {
 
 		energyGathering.Stop();
 
-		Destroy(bulletPrefab, bulletExistTime);
+		Destroy(bullet, bulletExistTime);
 	}
 
 	protected void StartControl(S_GameEntity hero) {

@@ -67,14 +67,14 @@ public class S_TurretAim : S_Turret {
 		}
 	}
 
-	public void addWeaponAngel(int toward) {
+	public void addWeaponAngel(int step) {
 		// Stops at ±45 only when pushed further out; each step moves 2 degrees, so the limit can
 		// be overshot by up to 2.
-		if ((weaponAngel >= 45 && toward >= 0) || (weaponAngel <= -45 && toward <= 0)) {
+		if ((weaponAngel >= 45 && step >= 0) || (weaponAngel <= -45 && step <= 0)) {
 			return;
 		}
 
-		weaponAngel += (toward * 2);
+		weaponAngel += (step * 2);
 		
 		if (aimmingPart != null) {
 			aimmingPart.localRotation = Quaternion.Euler(0, 0, weaponAngel);
