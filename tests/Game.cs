@@ -19,10 +19,10 @@ static class Game
     public static void Level()
     {
         MenuScene.Menus(false);
-        GameObject ground = Scene.Obj("Base");
+        GameObject baseObject = Scene.Obj("Base");
         GameObject camera = Scene.Obj("Main Camera");
         camera.Add<Camera>();
-        camera.Add<S_Camera>().poi = ground;
+        camera.Add<S_Camera>().poi = baseObject;
         Scene.Obj("EndCurtain").Add<SpriteRenderer>();
     }
 
@@ -45,7 +45,7 @@ static class Game
     {
         Transform root = GameObject.Find(menu).transform;
         for (int i = 1; root.Find("Button" + i) != null; i++)
-            if (Scene.Caption(root.gameObject, i) != Color.white) return i;
+            if (Scene.CaptionColor(root.gameObject, i) != Color.white) return i;
         return 0;
     }
 

@@ -50,7 +50,7 @@ static class Scene
         return Debug.s_log.Skip(from).Count(l => l.Contains("Exception"));
     }
 
-    public static Color Caption(GameObject menu, int button)
+    public static Color CaptionColor(GameObject menu, int button)
     {
         return menu.transform.Find("Button" + button).GetComponent<TextMesh>().renderer.material.color;
     }

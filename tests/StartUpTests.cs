@@ -32,7 +32,7 @@ public class StartUpTests
 
         EngineHost.Run(1.5f);
         Assert.Equal(Vector3.zero, startMenu.transform.localPosition);
-        Assert.Equal(new Color(1f, 0.4f, 0.125f, 1f), Scene.Caption(startMenu, 1));
-        Assert.Equal(Color.white, Scene.Caption(startMenu, 2));
+        Assert.Equal(new Color(1f, 0.4f, 0.125f, 1f), Scene.CaptionColor(startMenu, 1));
+        Assert.Equal(Color.white, Scene.CaptionColor(startMenu, 2));
     }
 }
