@@ -36,10 +36,6 @@ namespace UnityEngine
             if (held) Input.s_queued.Add(button); else Input.s_released.Add(button);
         }
 
-        public static void PressKey(KeyCode key) { Input.s_keysQueued.Add(key); }
-
-        public static void SetJoysticks(params string[] names) { Input.s_joysticks = names; }
-
         public static void RegisterScene(int index, Action build) { World.s_scenes[index] = build; }
 
         // Loads a registered scene now, as the engine does at start-up.

@@ -56,38 +56,12 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1f, 1f);
-        public Vector2 offset;
 
         internal override float[] Bounds()
         {
-            Vector3 s = transform.lossyScale, c = transform.TransformPoint(new Vector3(offset.x, offset.y, 0f));
+            Vector3 s = transform.lossyScale, c = transform.position;
             float hx = Math.Abs(size.x * s.x) / 2f, hy = Math.Abs(size.y * s.y) / 2f;
             return new[] { c.x - hx, c.y - hy, c.x + hx, c.y + hy };
-        }
-    }
-
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-
-        internal Vector2 Center { get { return transform.position; } }
-        internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
-
-        internal override float[] Bounds()
-        {
-            Vector2 c = Center;
-            float r = WorldRadius;
-            return new[] { c.x - r, c.y - r, c.x + r, c.y + r };
-        }
-
-        internal override bool Overlaps(Collider2D other)
-        {
-            return other.OverlapsCircle(Center, WorldRadius);
-        }
-
-        internal override bool OverlapsCircle(Vector2 p, float r)
-        {
-            return Vector2.Distance(p, Center) <= r + WorldRadius;
         }
     }
 
