@@ -5,15 +5,11 @@ using UnityEngine;
 static class Level
 {
     public static S_GameManager GM;
-    public static S_InputManager InputM;
     public static S_Camera Camera;
     public static S_HeroBart Bart;
     public static S_HeroClu Clu;
     public static S_DialogManager DialogM;
     public static S_EnemyLevelManager EnemyM;
-    public static S_HerosBuildingData BuildingData;
-    public static S_LevelManager LevelM;
-    public static S_Level Script;
     public static S_Aegis Aegis;
     public static GameObject Ground;
 
@@ -33,7 +29,7 @@ static class Level
     {
         GM = Obj("GameManager").Add<S_GameManager>();
         GM.currentGameStatus = e_gameStatus.IN_GAME;
-        InputM = Obj("InputManager").Add<S_InputManager>();
+        Obj("InputManager").Add<S_InputManager>();
 
         GameObject cam = Obj("Main Camera");
         cam.tag = "MainCamera";
@@ -97,10 +93,10 @@ static class Level
         enemy.Add<AudioSource>();
         EnemyM = enemy.Add<S_EnemyLevelManager>();
         if (level1) Disabled(enemy, "S_EnemyLevel1");
-        BuildingData = Obj("HerosBuildingData").Add<S_HerosBuildingData>();
+        Obj("HerosBuildingData").Add<S_HerosBuildingData>();
         GameObject levelM = Obj("LevelManager");
-        LevelM = levelM.Add<S_LevelManager>();
-        Script = (S_Level)Disabled(levelM, level1 ? "S_Level1" : "S_Level0");
+        levelM.Add<S_LevelManager>();
+        Disabled(levelM, level1 ? "S_Level1" : "S_Level0");
     }
 
     // The enemy level's HUD and spawn points, the Aegis, and what S_Level1 and S_Dialog1 find.
