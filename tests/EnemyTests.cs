@@ -8,7 +8,8 @@ public class EnemyTests
     // hero and Enemy1 spins faster meanwhile (a slowed one, at the slowed ratio, however many
     // come); Enemy4 loses its shield and strikes the hero already in range; Enemy3 swallows a
     // building and walks on when it is destroyed; the spider boss stops, shakes the camera and
-    // wakes its spiders.
+    // wakes its spiders; the blob boss waits for key 8, walks to its stop point and on key 9
+    // throws a blob.
     [Fact]
     public void EnemiesWalkRecoilTargetAndAttack()
     {
@@ -92,6 +93,29 @@ public class EnemyTests
             Assert.Contains("Spawn", spider.GetComponent<Animator>().m_triggers);
             Assert.False(spider.rigidbody2D.isKinematic);
         }
+
+        Scene.Obj("HoverCraft2").transform.position = new Vector3(90, 1, 0);
+        Scene.Obj("BossStopPoint").transform.position = new Vector3(98, 1, 0);
+        Transform points = Scene.Obj("BossAttackPoint").transform;
+        Scene.Obj("BossAttackPoint0", points);
+        Scene.Obj("BossAttackPoint1", points);
+        GameObject blobBoss = Scene.Obj("BossBlob");
+        blobBoss.transform.position = new Vector3(100, 1, 0);
+        blobBoss.Add<Rigidbody2D>();
+        blobBoss.Add<Animator>();
+        Scene.Obj("Enemy_Viewfield", blobBoss.transform);
+        blobBoss.Add<S_Enemy_BossBlob>();
+        EngineHost.Run(1f);
+        Assert.Equal(100f, blobBoss.transform.position.x);
+        EngineHost.PressKey(KeyCode.Alpha8);
+        EngineHost.Run(2f);
+        Assert.InRange(blobBoss.transform.position.x, 98f, 98.1f);
+        int thrown = World.s_objects.Count(g => g.name == "Enemy3_Attack(Clone)");
+        EngineHost.PressKey(KeyCode.Alpha9);
+        EngineHost.Step(2);
+        GameObject[] blobs = World.s_objects.Where(g => g.name == "Enemy3_Attack(Clone)").ToArray();
+        Assert.Equal(thrown + 1, blobs.Length);
+        Assert.Equal(true, blobs.Last().GetComponent<Animator>().m_parameters["Jump"]);
         Assert.DoesNotContain(Debug.s_log.Skip(log), l => l.Contains("Exception"));
     }
 

@@ -36,6 +36,8 @@ namespace UnityEngine
             if (held) Input.s_queued.Add(button); else Input.s_released.Add(button);
         }
 
+        public static void PressKey(KeyCode key) { Input.s_keysQueued.Add(key); }
+
         public static void RegisterScene(int index, Action build) { World.s_scenes[index] = build; }
 
         // Loads a registered scene now, as the engine does at start-up.

@@ -28,18 +28,20 @@ namespace UnityEngine
         }
     }
 
-    // The input device: the host says which buttons and axes are down in each frame; one pad is
-    // connected and no key is pressed.
+    // The input device: the host says which buttons, keys and axes are down in each frame; one pad
+    // is connected.
     public static class Input
     {
         internal static Dictionary<string, float> s_axes = new Dictionary<string, float>();
         internal static HashSet<string> s_queued = new HashSet<string>(), s_released = new HashSet<string>();
         internal static HashSet<string> s_held = new HashSet<string>(), s_down = new HashSet<string>(), s_up = new HashSet<string>();
+        internal static HashSet<KeyCode> s_keysQueued = new HashSet<KeyCode>(), s_keysDown = new HashSet<KeyCode>();
 
         internal static void Reset()
         {
             s_axes.Clear();
             s_queued.Clear(); s_released.Clear(); s_held.Clear(); s_down.Clear(); s_up.Clear();
+            s_keysQueued.Clear(); s_keysDown.Clear();
         }
 
         // Edges of the frame about to run: queued presses go down, queued releases go up.
@@ -52,6 +54,8 @@ namespace UnityEngine
             s_released = later;
             foreach (string b in s_queued) if (s_held.Add(b)) s_down.Add(b);
             s_queued.Clear();
+            s_keysDown = s_keysQueued;
+            s_keysQueued = new HashSet<KeyCode>();
         }
 
         public static float GetAxis(string axisName) { float v; return s_axes.TryGetValue(axisName, out v) ? v : 0f; }
@@ -59,7 +63,7 @@ namespace UnityEngine
         public static bool GetButton(string buttonName) { return s_held.Contains(buttonName); }
         public static bool GetButtonDown(string buttonName) { return s_down.Contains(buttonName); }
         public static bool GetButtonUp(string buttonName) { return s_up.Contains(buttonName); }
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
         public static string[] GetJoystickNames() { return new[] { "Controller (Gamepad)" }; }
     }
 
