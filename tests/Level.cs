@@ -39,16 +39,16 @@ static class Level
         Camera.maxCameraHeight = 100;
         Camera.minCameraHeight = -100;
 
-        foreach (string n in new[] { "HeartCount", "DefenseCount", "OffenseCount" }) Text(n, null);
+        foreach (string n in new[] { "HeartCount", "DefenseCount", "OffenseCount" }) Scene.Text(n);
         Obj("SoundEffectAudio").Add<AudioSource>();
         Obj("RightDanger");
         Obj("LeftDanger");
         Obj("Anchor(MiddleCenter)");
-        Text("InstructDialog", null);
+        Scene.Text("InstructDialog");
         Obj("InstructImage");
         Obj("TutorDialog").Add<SpriteRenderer>();
-        Text("BartDialogBox", null);
-        Text("CluDialogBox", null);
+        Scene.Text("BartDialogBox");
+        Scene.Text("CluDialogBox");
         Transform outScreen = Obj("OutScreenPoint").transform;
         outScreen.position = new Vector3(0, 0, -1000);
         foreach (string hero in new[] { "Bart", "Clu" })
@@ -105,8 +105,8 @@ static class Level
         Obj("Base");
         Transform spawns = Obj("SpawningPointList").transform;
         for (int i = 1; i <= 4; i++) Obj("SpawningPoint" + i, spawns).transform.position = new Vector3(i % 2 == 0 ? 60 : -60, 1, 0);
-        Text("TimeCount", null);
-        Text("WaveCount", null);
+        Scene.Text("TimeCount");
+        Scene.Text("WaveCount");
         Obj("TimeBar");
         Obj("TimeCounterBar");
         foreach (string n in new[] { "PlayerPhase", "EnemyPhase", "RightAlarm1", "RightAlarm2", "RightAlarm3", "LeftAlarm1", "LeftAlarm2", "LeftAlarm3" })
@@ -179,14 +179,6 @@ static class Level
         MonoBehaviour b = (MonoBehaviour)go.AddComponent(script);
         b.enabled = false;
         return b;
-    }
-
-    static GameObject Text(string name, Transform parent)
-    {
-        GameObject go = Obj(name, parent);
-        go.Add<TextMesh>();
-        go.Add<MeshRenderer>();
-        return go;
     }
 
     static GameObject Obj(string name, Transform parent = null) { return global::Scene.Obj(name, parent); }

@@ -25,13 +25,16 @@ static class Scene
     {
         GameObject root = Obj(name);
         root.transform.localPosition = new Vector3(500, 500, 500);
-        for (int i = 1; i <= buttons; i++)
-        {
-            GameObject b = Obj("Button" + i, root.transform);
-            b.Add<TextMesh>();
-            b.Add<MeshRenderer>();
-        }
+        for (int i = 1; i <= buttons; i++) Text("Button" + i, root.transform);
         return root;
+    }
+
+    public static GameObject Text(string name, Transform parent = null)
+    {
+        GameObject go = Obj(name, parent);
+        go.Add<TextMesh>();
+        go.Add<MeshRenderer>();
+        return go;
     }
 
     // A trigger box tagged "HeroTrigger" on the owner, holding the given script.

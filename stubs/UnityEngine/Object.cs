@@ -165,9 +165,7 @@ namespace UnityEngine
         public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 
         // Calls the named method on every script of the object, as an animation event does.
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName, object value = null)
         {
             if (!activeInHierarchy) return;
             foreach (Component c in m_components.ToArray())
